@@ -203,9 +203,9 @@ public class scr_ManagerPacScan : MonoBehaviour {
 	void InitScene(){
 		Vector3 posAvatar =  GameObject.FindGameObjectWithTag("StartPoint").transform.position;
 		
-		// Difficulty picks avatar slot 0 for Cookie and slot 1 for telveTraMan, after a substring
+		// Difficulty picks avatar slot 0 for telveTraRookie and slot 1 for telveTraMan, after a substring
 		// check on the prefab name.
-		if(difficulty == scr_Enums.TYPE_AVATAR_MENU.Cookie){
+		if(difficulty == scr_Enums.TYPE_AVATAR_MENU.telveTraRookie){
 			if(tabObjectsAvatar[0].name.Contains("ookie")){
 				_avatar = Instantiate(tabObjectsAvatar[0] , posAvatar , Quaternion.identity ) as scr_Avatar;
 			}else{

@@ -21,7 +21,7 @@ public class scr_TutorielSC : MonoBehaviour {
             GameObject.FindGameObjectWithTag("SmartCellManager").GetComponent<scr_Time>().StopPause();
             // Each type records that its tutorial was seen, so it is not saved again, then
             // destroys its tagged UI root.
-            if (typeTuto == scr_Enums.TYPE_TUTO_SC.firstPlaySC)
+            if (typeTuto == scr_Enums.TYPE_TUTO_SC.dropSmallCell)
             {
                 GetComponent<scr_DataManager>().SetFirstPlaySC();
                 Destroy(GameObject.FindGameObjectWithTag(scr_Enums.TAGS_UI.SC_UIFirstPlay.ToString()));
