@@ -54,6 +54,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in Running()) StartIfNeeded(mb);
 			foreach (MonoBehaviour mb in Running()) Call(mb, "FixedUpdate");
 			Physics.Step();
+			Physics.Mouse();
 			foreach (Invocation inv in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
 			{
 				if (!invokes.Contains(inv)) continue;

@@ -1,0 +1,28 @@
+using UnityEngine;
+using Xunit;
+
+public class TitleScreenTests : EngineTest
+{
+	/// <summary>The title screen's ButtonPlay: hides, shows after timerButtonActive, then is clicked.</summary>
+	static string PlayTitleScreen()
+	{
+		GameObject button = Make("ButtonPlay", typeof(scr_DataManager), typeof(scr_MenuManager));
+		scr_MenuManager menu = button.GetComponent<scr_MenuManager>();
+		menu.currentLevel = scr_Enums.LIST_LEVEL.scn_TitleScreen;
+		menu.timerButtonActive = 1f;
+		button.SetActive(true);
+		Engine.Step();
+		Assert.False(button.activeSelf);
+		Assert.True(Engine.StepUntil(() => button.activeSelf, 120));
+		button.SendMessage("OnClick");
+		Engine.Step();
+		return Application.loadedLevelName;
+	}
+
+	[Fact]
+	public void J1_FirstRunBuildsTheSaveAndOpensTheStory_ThenTheMenu()
+	{
+		Assert.Equal("scn_StoryPacScanScreen", PlayTitleScreen());
+		Assert.Equal("scn_MenuScreen", PlayTitleScreen());
+	}
+}
