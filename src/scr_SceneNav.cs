@@ -73,7 +73,7 @@ public class scr_SceneNav : MonoBehaviour
 		// outcome scores 0 and loads the score scene after 3 s.
 		if(timeref.TimeRemaining>0 && temp2==temp)
 		{
-		   scr+=scr_Score.CalculeScoreMasterConnect(timeref.TimeRemaining);
+		   scr=scr_Score.CalculeScoreMasterConnect(timeref.TimeRemaining);
 		   foreach(scr_Port p in manager.PortsList)
 			{
 				p.GetLightAnimator().SetBool("GoodSequence",true);

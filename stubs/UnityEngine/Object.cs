@@ -127,7 +127,7 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (needed != null && GetComponent(needed) == null) AddComponent(needed);
+					if (needed != null && typeof(Component).IsAssignableFrom(needed) && GetComponent(needed) == null) AddComponent(needed);
 			Component c = (Component)Activator.CreateInstance(type);
 			c.Attach(this);
 			components.Add(c);
@@ -258,7 +258,8 @@ namespace UnityEngine
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
+			// As Unity: a method that isn't a coroutine is just called.
+			return m.Invoke(this, args) is IEnumerator routine ? Engine.StartCoroutine(this, routine, methodName) : null;
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }

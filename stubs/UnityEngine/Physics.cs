@@ -165,13 +165,16 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray.origin, ray.direction, out hitInfo, distance); }
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { return Raycast(origin, direction, out hitInfo, float.PositiveInfinity); }
 
-		/// <summary>The nearest enabled collider that the ray hits within distance.</summary>
+		/// <summary>The nearest enabled collider that the ray hits within distance; as Unity's default
+		/// layer mask, colliders on layer 2 (Ignore Raycast) are skipped; as in Unity, so is a collider
+		/// the ray starts inside.</summary>
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
 			Ray ray = new Ray(origin, direction);
 			hitInfo = new RaycastHit { distance = float.PositiveInfinity };
 			foreach (Collider c in Colliders())
 			{
+				if (c.gameObject.layer == 2 || c.ClosestPoint(origin) == origin) continue;
 				float t = c.Hit(ray);
 				if (t >= 0f && t <= distance && t < hitInfo.distance)
 					hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t) };
