@@ -25,4 +25,16 @@ public class TitleScreenTests : EngineTest
 		Assert.Equal("scn_StoryPacScanScreen", PlayTitleScreen());
 		Assert.Equal("scn_MenuScreen", PlayTitleScreen());
 	}
+
+	[Fact]
+	public void ASaveOfAnotherVersionIsRebuilt()
+	{
+		scr_DataManager old = new GameObject("OldSave").AddComponent<scr_DataManager>();
+		old.VersionDataSave = "0";
+		old.CreateSaveGame();
+		old.SaveScore(scr_Enums.SAVE_ELEMENT.pacScanRookie, 150);
+		Assert.Equal("scn_StoryPacScanScreen", PlayTitleScreen());
+		old.LoadData(scr_Enums.SAVE_ELEMENT.pacScanRookie, scr_Enums.SAVE_ATTRIBUT.highScore, out string best);
+		Assert.Equal(("1", "0"), (old.GetDataSaveVersion(), best));
+	}
 }
