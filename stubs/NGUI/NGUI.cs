@@ -2,23 +2,14 @@
 // NGUI sends OnClick (and other button messages) with SendMessage; the host does that here.
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour
-{
-	public Color color = Color.white;
-	public int width = 100, height = 100;
-}
-
-public class UILabel : UIWidget
+public class UILabel : MonoBehaviour
 {
 	public string text = "";
 }
 
-public class UISprite : UIWidget
+public class UISprite : MonoBehaviour
 {
 	public string spriteName = "";
 }
 
-public class UIButton : MonoBehaviour
-{
-	public bool isEnabled = true;
-}
+public class UIButton : MonoBehaviour { }

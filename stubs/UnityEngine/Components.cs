@@ -14,8 +14,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public class Sprite : Object { }
@@ -26,8 +24,6 @@ namespace UnityEngine
 
 		public Texture mainTexture;
 		public Color color = Color.white;
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { offsets["_MainTex"] = value; } }
-		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { scales["_MainTex"] = value; } }
 
 		public Material() { }
 		public Material(Material source) { mainTexture = source.mainTexture; color = source.color; }
@@ -35,7 +31,7 @@ namespace UnityEngine
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 		public void SetTextureScale(string propertyName, Vector2 scale) { scales[propertyName] = scale; }
 		public Vector2 GetTextureOffset(string propertyName) { return offsets.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.zero; }
-		public Vector2 GetTextureScale(string propertyName) { return scales.TryGetValue(propertyName, out Vector2 v) ? v : Vector2.one; }
+		public Vector2 GetTextureScale(string propertyName) { return scales.TryGetValue(propertyName, out Vector2 v) ? v : new Vector2(1, 1); }
 	}
 
 	public class Renderer : Component
@@ -67,7 +63,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop, mute, playOnAwake = true;
+		public bool loop, mute;
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 
@@ -105,8 +101,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
-		public float depth;
 
 		float aspect { get { return (float)Screen.width / Screen.height; } }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static (string name, int index, AsyncOperation op)? pendingLoad;
 
-		class Invocation { public MonoBehaviour owner; public string method; public float time, repeat; }
+		class Invocation { public MonoBehaviour owner; public string method; public float time; }
 
 		/// <summary>Names of the build's levels, by index, for LoadLevel(int).</summary>
 		public static List<string> Levels = new List<string>();
@@ -58,9 +58,8 @@ namespace UnityEngine
 			foreach (Invocation inv in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
 			{
 				if (!invokes.Contains(inv)) continue;
-				if (inv.repeat > 0) inv.time += inv.repeat; else invokes.Remove(inv);
-				if (inv.owner.destroyed) { invokes.Remove(inv); continue; }
-				Call(inv.owner, inv.method);
+				invokes.Remove(inv);
+				if (!inv.owner.destroyed) Call(inv.owner, inv.method);
 			}
 			foreach (MonoBehaviour mb in Running()) { StartIfNeeded(mb); Call(mb, "Update"); }
 			foreach (Coroutine co in coroutines.ToList()) Advance(co);
@@ -311,9 +310,9 @@ namespace UnityEngine
 
 		// ---- Invoke ----
 
-		internal static void AddInvoke(MonoBehaviour mb, string name, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour mb, string name, float time)
 		{
-			invokes.Add(new Invocation { owner = mb, method = name, time = Time.time + time, repeat = repeat });
+			invokes.Add(new Invocation { owner = mb, method = name, time = Time.time + time });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour mb, string name)
@@ -321,14 +320,7 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.owner == mb && (name == null || i.method == name));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return invokes.Any(i => i.owner == mb && i.method == name);
-		}
-
 		// ---- coroutines ----
-
-		class Waiting { public Func<bool> ready; }
 
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string name)
 		{

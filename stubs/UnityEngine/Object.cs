@@ -119,8 +119,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component AddComponent(Type type)
@@ -136,7 +134,6 @@ namespace UnityEngine
 		}
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 
@@ -168,12 +165,10 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/")) return null;
 			return Engine.LiveObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
@@ -200,7 +195,6 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
-		public bool CompareTag(string t) { return owner.tag == t; }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
@@ -242,15 +236,11 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -262,7 +252,6 @@ namespace UnityEngine
 			return m.Invoke(this, args) is IEnumerator routine ? Engine.StartCoroutine(this, routine, methodName) : null;
 		}
 		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 	}
 
 	public sealed class Coroutine
@@ -281,15 +270,11 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool done;
 		public bool isDone { get { return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

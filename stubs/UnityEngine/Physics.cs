@@ -132,7 +132,7 @@ namespace UnityEngine
 		Vector3 target;
 		bool hasPath;
 
-		public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f, stoppingDistance;
+		public float speed = 3.5f, angularSpeed = 120f, acceleration = 8f;
 		public bool updateRotation = true;
 		public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
 		public Vector3 velocity { get; private set; }

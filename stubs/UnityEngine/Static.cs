@@ -43,14 +43,12 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime = 0.02f;
-		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
 			frameCount++;
-			realtimeSinceStartup += dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 		}
@@ -59,7 +57,7 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			timeScale = 1f; time = deltaTime = realtimeSinceStartup = levelLoadTime = 0f; frameCount = 0;
+			timeScale = 1f; time = deltaTime = levelLoadTime = 0f; frameCount = 0;
 		}
 	}
 
@@ -81,12 +79,10 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return values.TryGetValue(key, out object v) && v is float f ? f : 0f; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
@@ -106,11 +102,9 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
-		public int tapCount;
 	}
 
 	public enum KeyCode { None, A = 97, Escape = 27, Space = 32, UpArrow = 273, DownArrow, RightArrow, LeftArrow, Mouse0 = 323, Mouse1, Mouse2 }

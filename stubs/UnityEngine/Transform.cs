@@ -14,10 +14,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
-		public Quaternion rotation = Quaternion.identity;
-		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 eulerAngles;
-		public Vector3 localEulerAngles;
 
 		public Transform parent
 		{
@@ -48,8 +44,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) { return Find(name); }
-
-		public bool IsChildOf(Transform p) { return this == p || (parentTransform != null && parentTransform.IsChildOf(p)); }
 
 		public Vector3 lossyScale
 		{
