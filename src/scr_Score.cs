@@ -140,6 +140,7 @@ public class scr_Score : MonoBehaviour {
 			_scoreOld = System.Convert.ToInt32(_scoreLoaded);
 			_scoreNew = PlayerPrefs.GetInt("TemporaireScore");
 			_dataManager.SaveScore(FindElment(PlayerPrefs.GetString("CurrentScene")),_scoreNew);
+			Invoke("AfficheHightScore", delayAfficheHighScore);
 
 			// A score of zero or less plays the losing music, and the next level is not unlocked.
 			if(_scoreNew <= 0){

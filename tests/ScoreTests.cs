@@ -35,6 +35,7 @@ public class ScoreTests : EngineTest
 		scr_Score s = go.AddComponent<scr_Score>();
 		s.labelScorePlayer = new GameObject("Player").AddComponent<UILabel>();
 		s.labelScoreLoaded = new GameObject("Loaded").AddComponent<UILabel>();
+		s.labelScoreTotal = new GameObject("Total").AddComponent<UILabel>();
 		s.spriteAvatar = Sprite();
 		s.spriteTexteAvatar = Sprite();
 		s.spriteTitleScore = Sprite();
@@ -68,6 +69,9 @@ public class ScoreTests : EngineTest
 		Frames(8);
 		Assert.Equal("0/150", Shown());
 		Assert.Equal(("150", "150"), (Saved(E.pacScanRookie), Saved(E.avatar)));
+		Assert.Equal("", score.labelScoreTotal.text);
+		Frames(60);
+		Assert.Equal("150", score.labelScoreTotal.text);
 		Assert.True(data.GetLevelUnlocked(E.masterConnectRookie));
 		Assert.True(GameObject.Find("ButtonNext") != null);
 		AudioSource music = score.GetComponent<AudioSource>();
