@@ -147,6 +147,7 @@ public class scr_ManangerMetroRush : MonoBehaviour {
 			{
 				PlayerControls.canCount = false;
 				_win = true;
+				TimeScript.StopTimer();
 				EndGame();
 				Invoke("GameOver",1.5f);
 			}

@@ -157,10 +157,9 @@ public class MetroRushTests : EngineTest
 		Tap(800);
 		Assert.True(Engine.StepUntil(() => player.transform.position.x == -3f && player.canCount, 120));
 		for (int i = 0; i < 4; i++) Tap(160);
-		scr_Time time = GameObject.Find("Manager").GetComponent<scr_Time>();
-		int score = Finish("tex_ScoreAvatarSuper");
-		Assert.True(time.TimeRemaining > 0);
-		Assert.Equal(scr_Score.CalculeScore(time.TimeRemaining), score);
+		float left = GameObject.Find("Manager").GetComponent<scr_Time>().TimeRemaining;
+		Assert.True(left > 0);
+		Assert.Equal(scr_Score.CalculeScore(left), Finish("tex_ScoreAvatarSuper"));
 		Assert.Empty(Engine.AdditiveLoads);
 	}
 
