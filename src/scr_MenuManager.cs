@@ -613,9 +613,11 @@ public class scr_MenuManager : MonoBehaviour
 					scr_SocialMessenger.LinkWebSite);
 			}
 		}
-		else if (currentLevel == scr_Enums.LIST_LEVEL.scn_ScoreScreen)
+		else if (currentLevel == scr_Enums.LIST_LEVEL.scn_ScoreScreen ||
+			currentLevel == scr_Enums.LIST_LEVEL.scn_LevelUpCYVEFEN ||
+			currentLevel == scr_Enums.LIST_LEVEL.scn_LevelUpSIBWM)
 		{
-			Debug.Log("Remy: Custom Callback on ScoreScreen");
+			Debug.Log("Remy: Custom Callback on " + currentLevel);
 			
 			SendFacebookRightMessage();
 		}
