@@ -88,6 +88,11 @@ public class SharingTests : EngineTest
 			FB.FeedPosts.Select(p => p.LinkName + "|" + p.LinkDescription));
 		Assert.All(FB.FeedPosts, p => Assert.Equal(Link, p.Link));
 
+		FreshSession();
+		FB.PlayerName = "Ann";
+		Click(OpenScreen(scr_Enums.LIST_LEVEL.scn_LevelUpSIBWM, "ButtonConnectFacebook"));
+		Assert.Equal("Ann has just become Super telveTra Man!", FB.FeedPosts.Single().LinkName);
+
 		FB.Logout();
 		FB.FeedPosts.Clear();
 		Make("Social", typeof(scr_GUIinterface)).SetActive(true);
