@@ -64,19 +64,20 @@ public class scr_MainMenu : MonoBehaviour {
 				// This opens the device's mail app through mailto. Whether the mail goes out is
 				// decided outside the game.
 				scr_MailSender.SendMailMobile("recipient@mail.example", "Dummy Subject", "Dummy Body.");
+				m_State = true;
 			}
 			catch(System.Exception e)
 			{
 				Debug.Log(e.Message);
 			}
 			// This is cleared after the first click, even if opening threw, so the welcome label
-			// is replaced from then on.
+			// is replaced by the sent or the failure text from then on.
 			m_FirstLaunch = false;
 		}
 
 		rect = SetPosition(MAIL_STATE_X, MAIL_STATE_Y, MAIL_STATE_WIDTH, MAIL_STATE_HEIGHT);
-		// Shows "sent" when m_State is true, the failure text after any click, and the welcome
-		// text before the first click.
+		// Shows "sent" once the mail app was opened, the failure text after a click whose opening
+		// threw, and the welcome text before the first click.
 		if(m_State == true)
 		{
 			GUI.Label(rect, "Mail envoyé");

@@ -233,7 +233,7 @@ public class SharingTests : EngineTest
 		Assert.Equal("Bienvenue dans le module de mail", state());
 		Press("Send Mail");
 		Assert.Equal("mailto:recipient@mail.example?subject=Dummy Subject&body=Dummy Body.", Engine.OpenedUrls.Single());
-		Assert.NotEqual("Bienvenue dans le module de mail", state());
+		Assert.Equal("Mail envoyé", state());
 
 		string dir = Path.Combine(Application.persistentDataPath, "mail");
 		Assert.True(PickupSender(dir).SendMail(new List<string> { "a@mail.example", "b@mail.example" }, "Scores", "I scored 150", "game@mail.example"));
