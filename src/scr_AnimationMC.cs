@@ -141,10 +141,9 @@ public class scr_AnimationMC : MonoBehaviour{
 
 	IEnumerator updateTiling(){
 		while(true) {
-			// On reaching the end the index goes back to one before the start, so the loop replays
-			// from start minus one.
+			// On reaching the end the index goes back to the start, so the loop replays the clip.
 			if(_index >= _endFrame){
-				_index = _startFrame-1;
+				_index = _startFrame;
 				_firstFrameAnimaton = true;
 			}else{
 				_firstFrameAnimaton = false;

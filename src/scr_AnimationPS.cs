@@ -92,7 +92,7 @@ public class scr_AnimationPS : MonoBehaviour {
 		while(true){
 			if(_index >= _endFrame){
 				//init to startFrame
-				_index = _startFrame-1;
+				_index = _startFrame;
 			}
 			
 			// The column is index % columns and the row is index / columns. Index 10 with 8

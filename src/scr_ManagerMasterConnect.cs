@@ -41,9 +41,10 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 		textyou = "Nothing";
 		texti="yeah!";
 		
-		// Sized to the port count. Nothing in this class fills it, so every entry stays 0 unless
-		// it is set elsewhere.
-		CorrectSequence = new int[listPorts.Length];
+		// One distinct cable a port, drawn at random, held as the cables' ids.
+		CorrectSequence = SortingCableGoodSequence();
+		for (int i = 0; i < CorrectSequence.Length; i++)
+			CorrectSequence[i] = ListCables[CorrectSequence[i]].GetId();
 
 		GetComponent<scr_Time>().StartTimer ();
 	}
@@ -134,7 +135,7 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 		
 		while(i < listPorts.Length)
 		{
-			int numberasked = UnityEngine.Random.Range (0, ListCables.Length-1);
+			int numberasked = UnityEngine.Random.Range (0, ListCables.Length);
 			bool alreadytaken = false;
 			if (i > 0) {
 				for (int j = 0; j < i; j++) {
@@ -248,9 +249,6 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 				}
 				
 			}
-			else
-			{texti="A or Some Ports are not connected";
-			}
 			
 			
 			
@@ -261,6 +259,9 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 				Application.Quit();	
 			}
 			
+		}
+		else
+		{texti="A or Some Ports are not connected";
 		}
 	}
 }

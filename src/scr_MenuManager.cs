@@ -300,6 +300,8 @@ public class scr_MenuManager : MonoBehaviour
 			
 			// Not logged in: the first-start or highscore post is sent from OnLoggedInCallback
 			// after login finishes.
+			fbInteract.CustomLoginCallback = OnLoggedInCallback;
+			
 			if (!fbInteract.IsLoggedIn)
             {
 				Debug.Log("Remy: Login to facebook OnMenuScreen");
@@ -354,7 +356,7 @@ public class scr_MenuManager : MonoBehaviour
 		{
 		}
 		
-		else
+		else if (_buttonUnlock)
         {
 			Application.LoadLevel(System.Convert.ToString(nextLevel));
         }

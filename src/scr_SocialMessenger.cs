@@ -82,7 +82,8 @@ public static class scr_SocialMessenger {
 	public static string String_FB_Title_SocialMessenger(scr_Enums.TYPE_MSG_SOCIAL type
 	                                                     , string playerName, int score){
 		// The texts follow one pattern: name, " now has a score of ", score, level title, suffix.
-		// For example, "Ann now has a score of 150 at Wicked Walk Test on telveTra Man."
+		// For example, "Ann now has a score of 150 at Wicked Walk Test on telveTra Man." Metro
+		// Rush's phrase ends in "of ", so its score follows that phrase.
 		if(type == scr_Enums.TYPE_MSG_SOCIAL.FB_FinishPacScan_1){
 			return playerName + _first_FB_MessengerPart + score + _msg_FB_Title_FinishPacScan_1 + _last_FB_MessengerPart;
 		}if(type == scr_Enums.TYPE_MSG_SOCIAL.FB_FinishPacScan_2){
@@ -96,7 +97,7 @@ public static class scr_SocialMessenger {
 		}if(type == scr_Enums.TYPE_MSG_SOCIAL.FB_FinishSmartCell_2){
 			return playerName + _first_FB_MessengerPart + score + _msg_FB_Title_FinishSmartCell_2 + _last_FB_MessengerPart;
 		}if(type == scr_Enums.TYPE_MSG_SOCIAL.FB_FinishMetroRush_3){
-			return playerName + _first_FB_MessengerPart + score + _msg_FB_Title_FinishMetroRush_3 + _last_FB_MessengerPart;
+			return playerName + _msg_FB_Title_FinishMetroRush_3 + score + _last_FB_MessengerPart;
 		}if(type == scr_Enums.TYPE_MSG_SOCIAL.FB_TotalHighscore_telveTraMan){
 			return playerName + " scored " + score + _msg_FB_Title_TotalHighscore ;
 		}if(type == scr_Enums.TYPE_MSG_SOCIAL.FB_FinishGame){

@@ -42,6 +42,9 @@ public class ScreenTests : EngineTest
 		Engine.Step();
 		Assert.Equal("150", ps.labelScoreLevel.text);
 		Assert.Equal("", mc.labelScoreLevel.text);
+		mc.SendMessage("OnClick");
+		Engine.Step();
+		Assert.NotEqual("scn_StoryMasterConnectScreen", Application.loadedLevelName);
 		ps.SendMessage("OnClick");
 		Engine.Step();
 		Assert.Equal("scn_StoryPacScanScreen", Application.loadedLevelName);

@@ -93,6 +93,13 @@ public class SharingTests : EngineTest
 		Click(OpenScreen(scr_Enums.LIST_LEVEL.scn_LevelUpSIBWM, "ButtonConnectFacebook"));
 		Assert.Equal("Ann has just become Super telveTra Man!", FB.FeedPosts.Single().LinkName);
 
+		// The score screen's share button makes the shared link anew; the menu's login still posts.
+		FreshSession();
+		FB.PlayerName = "Ann";
+		OpenScreen(scr_Enums.LIST_LEVEL.scn_ScoreScreen, "ButtonShareFB");
+		Click(OpenScreen(scr_Enums.LIST_LEVEL.scn_MenuScreen, "ButtonConnectFacebook", 1234));
+		Assert.Equal("Ann scored 1234 on Super telveTra Man! Download the app! ", FB.FeedPosts.Single().LinkName);
+
 		FB.Logout();
 		FB.FeedPosts.Clear();
 		Make("Social", typeof(scr_GUIinterface)).SetActive(true);
