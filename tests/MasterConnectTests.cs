@@ -192,4 +192,25 @@ public class MasterConnectTests : EngineTest
 		Assert.True(Engine.StepUntil(() => Application.loadedLevelName == "scn_ScoreScreen", 200));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void OlderManagerDrawsADistinctCableForEachPort_OneOfTheTwoOrdersIsGood()
+	{
+		Build(40);
+		scr_ManagerMasterConnect older = man.gameObject.AddComponent<scr_ManagerMasterConnect>();
+		Frames(2);
+		bool[] good = new bool[2];
+		for (int right = 0; right < 2; right++)
+		{
+			// First each in the other's port (sent back), then the order of the newer manager.
+			Drag(For(cables1, ports[1 - right]), ports[0]);
+			Drag(For(cables1, ports[right]), ports[1]);
+			Assert.True(older.IsAllPortsConnected());
+			good[right] = older.isTheGoodSequence();
+			Assert.True(Engine.StepUntil(() => !ports[0].IsInUse() || man.TableauActuel == scr_ManagerNewStyle.Tableau.Tableau2, 600));
+			Frames(30);
+		}
+		Assert.Equal(1, good.Count(g => g));
+		Assert.Empty(Engine.Errors);
+	}
 }
