@@ -208,16 +208,13 @@ public class scr_Time : MonoBehaviour{
 	
 	public bool InPause{
 		get{return _inPause;} 
-		// The field is set before calling StartPause or StopPause, whose guards read it, so
-		// setting this property never records a pause.
+		// StartPause and StopPause set the field themselves, so their guards record the pause.
 		set{
-			_inPause = value;
-			
-			if(_inPause){
+			if(value){
 				StartPause();
 			}
 			
-			if(!_inPause){
+			if(!value){
 				StopPause();
 			}
 		} 
