@@ -111,7 +111,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 		//scene OK
 		if(_ennemis.SceneOK){
 			//si le jeu est fini, on stop
-			if(!_ennemis.Avatar.ManagerPS.GameFinish){
+			if(_ennemis.Avatar == null || !_ennemis.Avatar.ManagerPS.GameFinish){
 				//si ennemin a un avatar different de null
 				if(_ennemis.Avatar != null){
 					//si le user drink son coffee, on dit à l'agent de stopper son déplacement sinon, on le lance pour continuer son trajet
@@ -126,8 +126,8 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 							_navMesh.speed = 0;
 						}
 					}else{
-						//sinon, si nav speed à 0
-						if(_navMesh.speed == 0){
+						//sinon, si nav speed à 0 et une vitesse sauvegardée au coffee stop
+						if(_navMesh.speed == 0 && _saveSpeedBeforCoffeeStop != -1){
 							//on lui tranfere l'ancienne vitesse
 							_navMesh.speed = _saveSpeedBeforCoffeeStop;
 							// Reset to -1 so the next coffee stop saves the speed again.

@@ -126,8 +126,9 @@ public class scr_Ennemis : MonoBehaviour {
 		if(GetComponentInChildren<scr_DeplacementEnnemis>().path != null)_startPoint = GetComponentInChildren<scr_DeplacementEnnemis>().path.tabWayPoint[0].transform.position;
 		else _startPoint = this.transform.position;
 		
-		// The scene needs an object tagged MainCamera.
-		_transformCamera = GameObject.FindGameObjectWithTag("MainCamera").transform;//camera est referencée
+		// The camera may come up after Start; until then the reference stays null.
+		GameObject goCamera = GameObject.FindGameObjectWithTag("MainCamera");
+		_transformCamera = goCamera != null ? goCamera.transform : null;//camera est referencée
 		
 		//on initialise des elements indispensables
 		InitAvatar();
@@ -361,9 +362,9 @@ public class scr_Ennemis : MonoBehaviour {
 		}
 		set {
 			_sceneOK = value;
-			// Any assignment, false included, turns the footstep sound on. This needs
-			// _animationSprite, which Start assigns.
-			_animationSprite.GetComponent<scr_SoundFootStepPS>().PlaySound = true;
+			// The footstep sound follows the value. This needs _animationSprite, which Start
+			// assigns.
+			_animationSprite.GetComponent<scr_SoundFootStepPS>().PlaySound = _sceneOK;
 		}
 	}
 	#endregion

@@ -143,7 +143,7 @@ public class scr_ManagerPacScan : MonoBehaviour {
 				}
 			}
 		}else{
-			if(_camera.orthographicSize > cameraZoomInGame)
+			if(_camera != null && _camera.orthographicSize > cameraZoomInGame)
 				_camera.orthographicSize -= (_speedZoomCamera * Time.deltaTime);
 		}
 	}
@@ -192,7 +192,8 @@ public class scr_ManagerPacScan : MonoBehaviour {
 	void InstanctiateCamera(){
 		// Drops any pending retry, then retries every 0.05 s while no camera is found.
 		CancelInvoke("InstanctiateCamera");
-		_camera = GameObject.FindGameObjectWithTag("MainCamera").camera;
+		GameObject goCamera = GameObject.FindGameObjectWithTag("MainCamera");
+		_camera = goCamera != null ? goCamera.camera : null;
 		if(_camera != null){
 			_camera.orthographicSize = cameraZoomStart ;
 		}else{
@@ -219,9 +220,8 @@ public class scr_ManagerPacScan : MonoBehaviour {
 			}
 		}
 		
-		_avatar.ManagerPS = this.GetComponent<scr_ManagerPacScan>();
-		
 		if(_avatar != null){
+			_avatar.ManagerPS = this.GetComponent<scr_ManagerPacScan>();
 			this.GetComponent<scr_Inputs>().Avatar = _avatar;
 		}
 		

@@ -98,11 +98,18 @@ public class PacScanTests : EngineTest
 		Engine.Step();
 	}
 
-	/// <summary>A round, with or without a swipe along the points, up to the next level; checks the end panel and the zoom out.</summary>
-	(string loaded, float timeLeft, string face) Play(float maxTime, bool swipeToThePoints, bool tutorial = false)
+	/// <summary>A round, with or without a swipe along the points, up to the next level; checks the end panel and the zoom out. cameraLate adds a far guard and brings the camera up only after the start.</summary>
+	(string loaded, float timeLeft, string face) Play(float maxTime, bool swipeToThePoints, bool tutorial = false, bool cameraLate = false)
 	{
 		Scene(maxTime, new Vector3(-2, 0, 2), new Vector3(-4, 0, 4));
 		manager.tutorialScene = tutorial;
+		if (cameraLate)
+		{
+			Guard(new Vector3(20, 0, 20));
+			cam.gameObject.SetActive(false);
+			Frames(10);
+			cam.gameObject.SetActive(true);
+		}
 		Started();
 		scr_EndGame endGame = (scr_EndGame)UnityEngine.Object.FindObjectOfType(typeof(scr_EndGame));
 		scr_Time time = manager.GetComponent<scr_Time>();
@@ -138,6 +145,27 @@ public class PacScanTests : EngineTest
 	{
 		Assert.Equal("scn_PacScanRookie", Play(30, true, true).loaded);
 		Assert.Equal("scn_PacScanTUTO", Play(3, false, true).loaded);
+	}
+
+	[Fact]
+	public void ACameraThatComesUpAfterTheStartIsFound_AndTheRoundPlays()
+	{
+		Assert.Equal("scn_ScoreScreen", Play(30, true, cameraLate: true).loaded);
+	}
+
+	[Fact]
+	public void APauseHoldsTheCountdown_ItGoesOnFromThereOnResume()
+	{
+		Scene(30, new Vector3(30, 0, 0));
+		Started();
+		scr_Time time = manager.GetComponent<scr_Time>();
+		Frames(30);
+		float left = time.TimeRemaining;
+		manager.pause = true;
+		Frames(120);
+		manager.pause = false;
+		Frames(2);
+		Assert.InRange(time.TimeRemaining, left - 0.1f, left);
 	}
 
 	[Fact]
@@ -178,11 +206,13 @@ public class PacScanTests : EngineTest
 		Assert.True(Engine.StepUntil(() => avatar.TouchEnnemi, 600));
 		float stoppedAt = Time.time;
 		Vector3 held = avatar.transform.position;
+		Vector3 guardAt = guard.transform.position;
 		Assert.True(held.magnitude > 1);
 		Assert.Equal(scr_Enums.TYPE_ANIMATION_PS.touchAvatar, guard.AnimationSprite.TypeAnimation);
 		Swipe(200, 0);
 		Frames(20);
 		Assert.Equal(held, avatar.transform.position);
+		Assert.Equal(guardAt, guard.transform.position);
 		Assert.Equal(Dir.Left, avatar.DirectionSprite);
 		Assert.Equal(scr_Enums.TYPE_ANIMATION_PS.speakWithGuard, avatar.AnimationSprite.TypeAnimation);
 		Assert.True(Engine.StepUntil(() => !avatar.TouchEnnemi, 120));
