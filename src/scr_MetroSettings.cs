@@ -123,9 +123,10 @@ public class scr_MetroSettings : MonoBehaviour {
 			else if(distanceBetweenMetroAndPlayer <= Player.transform.position.z-12)
 			{
 				gameObject.GetComponent<BoxCollider>().enabled = true;
+				_dieByForce = false;
 			}
 			
-			// _dieByForce is never reset here, so after one pass any later sideways move sets
+			// _dieByForce holds until the train has passed, so a sideways move in that time sets
 			// metroTouched.
 			if(_dieByForce)
 			{

@@ -201,35 +201,33 @@ public class scr_RatSettings : MonoBehaviour
 		
 		private void CheckPositionLeft()
 		{
-			// The slot is read from TimingApparutionRat with countTiming, which is only 0 or 1.
-			// That is the first two table entries, not the entries of the current sequence that
-			// ActualSequenceRat holds.
-			if(TimingApparutionRat[countTiming].w == 1)
+			// The slot is read from the current sequence that ActualSequenceRat holds.
+			if(ActualSequenceRat[countTiming].w == 1)
 			{
 				transform.position  = _caseLeft1.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 2)
+			if(ActualSequenceRat[countTiming].w == 2)
 			{
 				transform.position  = _caseLeft2.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 3)
+			if(ActualSequenceRat[countTiming].w == 3)
 			{
 				transform.position  = _caseLeft3.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 4)
+			if(ActualSequenceRat[countTiming].w == 4)
 			{
 				transform.position  = _caseLeft4.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 5)
+			if(ActualSequenceRat[countTiming].w == 5)
 			{
 				transform.position  = _caseLeft5.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 6)
+			if(ActualSequenceRat[countTiming].w == 6)
 			{
 				transform.position  = _caseLeft6.transform.position;
 			}
@@ -237,32 +235,32 @@ public class scr_RatSettings : MonoBehaviour
 		
 		private void CheckPositionRight()
 		{
-			if(TimingApparutionRat[countTiming].w == 1)
+			if(ActualSequenceRat[countTiming].w == 1)
 			{
 				transform.position  = _caseRight1.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 2)
+			if(ActualSequenceRat[countTiming].w == 2)
 			{
 				transform.position  = _caseRight2.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 3)
+			if(ActualSequenceRat[countTiming].w == 3)
 			{
 				transform.position  = _caseRight3.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 4)
+			if(ActualSequenceRat[countTiming].w == 4)
 			{
 				transform.position  = _caseRight4.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 5)
+			if(ActualSequenceRat[countTiming].w == 5)
 			{
 				transform.position  = _caseRight5.transform.position;
 			}
 			
-			if(TimingApparutionRat[countTiming].w == 6)
+			if(ActualSequenceRat[countTiming].w == 6)
 			{
 				transform.position  = _caseRight6.transform.position;
 			}

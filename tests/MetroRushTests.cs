@@ -6,6 +6,7 @@ public class MetroRushTests : EngineTest
 {
 	scr_PlayerControls player;
 	scr_MetroSettings metro;
+	scr_RatSettings rat;
 
 	/// <summary>The Metro Rush scene: player between the routers (x ±3), recesses at x ±6, the
 	/// metro running down z past StartMetro (z 20), EndMetro (-15) and LimitePlayerBack (-20).</summary>
@@ -48,7 +49,7 @@ public class MetroRushTests : EngineTest
 		scr_ManangerMetroRush manager = m.GetComponent<scr_ManangerMetroRush>();
 		player = p.GetComponent<scr_PlayerControls>();
 		metro = mg.GetComponent<scr_MetroSettings>();
-		scr_RatSettings rat = ratGo.GetComponent<scr_RatSettings>();
+		rat = ratGo.GetComponent<scr_RatSettings>();
 		scr_LightEnclave enclave = lights.GetComponent<scr_LightEnclave>();
 		enclave.enclaveGauche = recessL.light;
 		enclave.enclaveDroite = recessR.light;
@@ -183,6 +184,17 @@ public class MetroRushTests : EngineTest
 		Build(false, 1, 100, 200);
 		Assert.Equal(0, Finish("tex_ScoreAvatarSuper_Sad"));
 		Assert.Empty(Engine.AdditiveLoads);
+	}
+
+	[Fact]
+	public void J12_MetroChangesTheRatSequence_RatAtTheSlotOfTheNewPair()
+	{
+		Build(false, 60, 2, 100);
+		rat.TimingApparutionRat[2] = new Vector4(3f, 2f, 1, 4f); // second pair: left, slot 4
+		ToTheRightRouterAndCallTheMetro();
+		Frames(3);
+		Assert.True(rat.ratIsHere);
+		Assert.Equal(GameObject.Find("PosLeft_4").transform.position, rat.transform.position);
 	}
 
 	[Fact]
