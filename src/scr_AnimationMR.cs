@@ -69,9 +69,9 @@ public class scr_AnimationMR : MonoBehaviour {
 		{
 			if (_index >= _endFrame) 
 			{
-				// When the end frame is reached, the animation wraps to the frame before the start
-				// and flags that a new loop has begun.
-				_index = _startFrame - 1;
+				// When the end frame is reached, the animation wraps to the start frame and flags
+				// that a new loop has begun.
+				_index = _startFrame;
 				_firstFrameAnimaton = true;
 			}
 			else

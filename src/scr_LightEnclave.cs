@@ -156,7 +156,7 @@ public class scr_LightEnclave : MonoBehaviour
 	void CheckInspectorValues()
 	{
 		//calques droits
-		for(_i=0;_i<TimingEnclaveDroite.Length-1;_i++)
+		for(_i=0;_i<TimingEnclaveDroite.Length;_i++)
 		{
 			// A negative on or off time is replaced by its absolute value.
 			if(TimingEnclaveDroite[_i].x < 0 || TimingEnclaveDroite[_i].y < 0)
@@ -166,7 +166,7 @@ public class scr_LightEnclave : MonoBehaviour
 			}
 		}
 		//calques gauches
-		for(_i=0;_i<TimingEnclaveGauche.Length-1;_i++)
+		for(_i=0;_i<TimingEnclaveGauche.Length;_i++)
 		{
 			if(TimingEnclaveGauche[_i].x < 0 || TimingEnclaveGauche[_i].y < 0)
 			{

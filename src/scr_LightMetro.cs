@@ -60,7 +60,7 @@ public class scr_LightMetro : MonoBehaviour
 	
 	void CheckIspectorValues()
 	{
-		for(_i=0;_i<TimingLightMetro.Length-1;_i++)
+		for(_i=0;_i<TimingLightMetro.Length;_i++)
 		{
 			if(TimingLightMetro[_i].x < 0 || TimingLightMetro[_i].y < 0)
 			{

@@ -139,9 +139,13 @@ public class scr_ManangerMetroRush : MonoBehaviour {
 				_win = false;
 				EndGame();
 				// Update keeps running while _gameRuning is true, so these branches fire on every
-				// frame until GameOver clears it; EndGame is guarded by _canShowUIEndGame, but
-				// GameOver is queued again each frame.
-				Invoke("GameOver",1.5f);
+				// frame until GameOver clears it; EndGame is guarded by _canShowUIEndGame, and
+				// _canInvoke queues GameOver once.
+				if(_canInvoke)
+				{
+					Invoke("GameOver",1.5f);
+					_canInvoke = false;
+				}
 			}
 			else if (_actualNumberOfTouch >= totalClickReparation)
 			{
@@ -149,7 +153,11 @@ public class scr_ManangerMetroRush : MonoBehaviour {
 				_win = true;
 				TimeScript.StopTimer();
 				EndGame();
-				Invoke("GameOver",1.5f);
+				if(_canInvoke)
+				{
+					Invoke("GameOver",1.5f);
+					_canInvoke = false;
+				}
 			}
 			else if (PlayerControls.metroTouched)
 			{
@@ -182,12 +190,11 @@ public class scr_ManangerMetroRush : MonoBehaviour {
 				TimeScript.StopTimer();
 				
 				GameOverRat();
-				// _canInvoke is never cleared in this branch, so these calls are queued again on
-				// every frame while the rat condition holds.
 				if(_canInvoke)
 				{
 					Invoke("EndGame",timeToGoToScoreForRatKill);
 					Invoke("GameOver",timeForUIEndGameVisible+timeToGoToScoreForRatKill);
+					_canInvoke = false;
 				}
 			}
 		}

@@ -130,9 +130,9 @@ public class scr_TutorielControls : MonoBehaviour
 
         distanceMetro = Metro.transform.position.z - Player.transform.position.z;
 
-        // The pause fires only while the gap is within a half-unit window. With a limit of 10,
-        // gaps from 10 to 10.5 set pausable.
-        if (distanceMetro >= limiteDistanceMetro && distanceMetro <= limiteDistanceMetro + 0.5f)
+        // The pause fires once, during the tutorial, while the gap is within a half-unit window.
+        // With a limit of 10, gaps from 10 to 10.5 set pausable.
+        if (onTuto && distanceMetro >= limiteDistanceMetro && distanceMetro <= limiteDistanceMetro + 0.5f)
         {
 
             pausable = true;
