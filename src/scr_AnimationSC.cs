@@ -74,7 +74,7 @@ public class scr_AnimationSC : MonoBehaviour {
 	public int Index { get{return _index;} }
 	
 	/// <summary>
-	/// Abs keeps the delay positive, but ChangeAnimationSprite writes the field directly.
+	/// Abs keeps the delay positive; ChangeAnimationSprite sets the clip's rate through it.
 	/// </summary>
 	public int FramePerSeconde { get{return _framePerSeconde;} set{_framePerSeconde = Mathf.Abs(value);} }
 	
@@ -107,7 +107,7 @@ public class scr_AnimationSC : MonoBehaviour {
 		while(true){
 			if(_index >= _endFrame){
 				//init to startFrame
-				_index = _startFrame-1;
+				_index = _startFrame;
 				_firstFrameAnimaton = true;
 			}else{
 				_firstFrameAnimaton = false;
@@ -181,7 +181,7 @@ public class scr_AnimationSC : MonoBehaviour {
 		
 		_startFrame = (int)tempStartEnd.x;
 		_endFrame = (int)tempStartEnd.y;
-		_framePerSeconde = (int)tempStartEnd.w; 
+		FramePerSeconde = (int)tempStartEnd.w; 
 		
 		// z must run from 1 to textures.Length. The texture is set only when z changes.
 		if((int)tempStartEnd.z != _indexTexture){

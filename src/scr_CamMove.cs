@@ -70,7 +70,7 @@ public class scr_CamMove : MonoBehaviour
         {
             Gamemanager = asd.GetComponent<scr_GameManagerSC>();
         }
-        this.gameObject.camera.transform.position = ground.transform.position;
+        this.gameObject.camera.transform.position = new Vector3(ground.transform.position.x, this.transform.position.y, ground.transform.position.z);
         cameraZoomStartGame = this.gameObject.camera.orthographicSize;
         // This is a rate in size units per second, so the intro zoom takes ZoomTimeInSec. For
         // example, (10 - 5) / 2 gives 2.5 per second. ZoomOut reuses the same rate.
@@ -211,18 +211,17 @@ public class scr_CamMove : MonoBehaviour
 
     public void MoveToCible(Vector3 DebPosition)
     {
-        // journeyLength changes only in this branch. While it is at or below 3.47, the camera
-        // snaps straight onto the character.
+        // The distance is measured from the position passed in, which Update gives as the
+        // camera's current position. Above 3.47 the camera eases toward the character; at or
+        // below it, the camera snaps straight onto the character.
+        journeyLength = Vector3.Distance(DebPosition, new Vector3(LastPnj.transform.position.x,
+                                                                    this.transform.position.y,
+                                                                    LastPnj.transform.position.z));
         if (journeyLength > 3.47)
         {
             this.transform.position = Vector3.Lerp(this.transform.position, new Vector3(LastPnj.transform.position.x,
                                                                                     this.transform.position.y,
                                                                                     LastPnj.transform.position.z), 3f * Time.deltaTime);
-            // The distance is measured from the position passed in, which Update gives as the
-            // camera's current position.
-            journeyLength = Vector3.Distance(DebPosition, new Vector3(LastPnj.transform.position.x,
-                                                                        this.transform.position.y,
-                                                                        LastPnj.transform.position.z));
         }
         else if (journeyLength <= 3.47)
         {

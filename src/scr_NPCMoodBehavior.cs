@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-[RequireComponent(typeof(Material))]
+[RequireComponent(typeof(GUITexture), typeof(AudioSource))]
 public class scr_NPCMoodBehavior: MonoBehaviour
 {
     public enum NPC_MOOD
@@ -319,6 +319,8 @@ public class scr_NPCMoodBehavior: MonoBehaviour
 				_isGoOutScreen = false;
 				_isGoInScreen = false;
 				_meshOnScreen = false;
+				_moodSoundIsPlaying = false;
+				_howMuchPlayedAniamtion = 0;
 				// The face restarts from the right, off screen, so a replacing face slides in
 				// again rather than jumping to the current spot.
 				transform.position = new Vector2(2.0f, 0.5f);
@@ -417,13 +419,12 @@ public class scr_NPCMoodBehavior: MonoBehaviour
 	{
 		GameObject camera = GameObject.FindGameObjectWithTag("MainCamera");
 		
-		_transforCamera = camera.transform;
+		_transforCamera = camera != null ? camera.transform : null;
 		
 		_guiTextureMoodNPC = GetComponent<GUITexture>();
 		GetComponent<GUITexture>().enabled = true;
 		
-		// The retry only happens if the camera transform is null. A missing MainCamera throws one
-		// line earlier, before this check is reached.
+		// Without a MainCamera the camera transform stays null, and the lookup is retried 0.1 s later.
 		if (_transforCamera == null)
 		{
 			Invoke("InitCamera", 0.1f);

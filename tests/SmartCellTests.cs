@@ -6,6 +6,9 @@ public class SmartCellTests : EngineTest
 {
 	scr_GameManagerSC manager;
 	scr_Time timer;
+	// Set before BuildScene: where the camera is placed, and the NPCs' cycle idle clip.
+	Vector3 cameraStart;
+	Vector4 cycleIdle;
 
 	const scr_NPCBehavior.PNJType Geek = scr_NPCBehavior.PNJType.GeekBlanc, Boss = scr_NPCBehavior.PNJType.Boss;
 
@@ -77,12 +80,55 @@ public class SmartCellTests : EngineTest
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Fact]
+	public void CycleIdle_LoopsOverItsClipFramesOnly()
+	{
+		cycleIdle = new Vector4(2, 5, 1, 60);
+		BuildScene(false, 60f, false, (-2, 0, Geek, 1), (2, 0, Geek, 1));
+		Material sheet = manager.persNonJoueurs[0].renderer.sharedMaterial;
+		var cells = new SortedSet<int>();
+		for (int i = 0; i < 30; i++) { Frames(1); cells.Add((int)System.Math.Round(sheet.GetTextureOffset("_MainTex").x * 8)); }
+		Assert.Equal(new[] { 2, 3, 4 }, cells);
+	}
+
+	[Fact]
+	public void Camera_KeepsItsHeight_AndGlidesToTheNpcLeftUnconnected()
+	{
+		cameraStart = new Vector3(0, 2, 0);
+		BuildScene(false, 60f, false, (-2, 0, Geek, 1), (6, 0, Geek, 1));
+		Transform cam = Camera.main.transform;
+		Assert.Equal(2f, cam.position.y);
+		Tap(-2, -1.5f);
+		Tap(-2, 1.5f);
+		Assert.InRange(cam.position.x, 0.1f, 2.5f);
+		Assert.True(Engine.StepUntil(() => cam.position.x == 6f, 60));
+		Assert.Equal(2f, cam.position.y);
+	}
+
+	[Fact]
+	public void AHigherPriorityFace_ReplacesTheShownOne_AndPlaysItsOwnSound()
+	{
+		BuildScene(false, 60f, false, (-4, 0, Geek, 1), (4, 0, Boss, 1));
+		scr_NPCMoodBehavior mood = GameObject.FindGameObjectWithTag("Moody").GetComponent<scr_NPCMoodBehavior>();
+		scr_NPCBehavior geek = manager.persNonJoueurs.Find(n => n.TypePNJ == Geek), boss = manager.persNonJoueurs.Find(n => n.TypePNJ == Boss);
+		mood.NPCs = new List<scr_NPCBehavior> { boss, geek };
+		foreach (scr_NPCBehavior n in mood.NPCs) n.Hpy = new List<AudioClip> { new AudioClip() };
+		mood.speed = 600f;
+		AudioSource voice = mood.GetComponent<AudioSource>();
+		Tap(-4, -1.5f);
+		Assert.True(Engine.StepUntil(() => voice.clip == geek.Hpy[0], 60));
+		Tap(4, -1.5f);
+		Assert.True(Engine.StepUntil(() => voice.clip == boss.Hpy[0], 50));
+		Assert.Empty(Engine.Errors);
+	}
+
 	// Fields are set before the first frame's Start. The camera looks along +z: the ground's face and the NPCs' triggers are at z 4.5.
 	void BuildScene(bool firstPlay, float time, bool tutorial01, params (float x, float y, scr_NPCBehavior.PNJType type, int min)[] npcs)
 	{
 		GameObject cam = new GameObject("Main Camera", typeof(Camera), typeof(scr_CamMove));
 		cam.tag = "MainCamera";
 		cam.GetComponent<Camera>().orthographicSize = 10f;
+		cam.transform.position = cameraStart;
 		scr_CamMove move = cam.GetComponent<scr_CamMove>();
 		move.ZoomTimeInSec = 0.5f; move.CameraZoomInGame = 5f; move.CameraZoomEndGame = 8f;
 		new GameObject("LevelCenter").tag = "LevelCenter";
@@ -116,6 +162,7 @@ public class SmartCellTests : EngineTest
 			npc.GetComponent<SphereCollider>().center = new Vector3(0, 0, 4.5f);
 			npc.GetComponent<scr_NPCBehavior>().TypePNJ = n.type;
 			npc.GetComponent<scr_NPCBehavior>().NbrMinConnection = n.min;
+			npc.GetComponent<scr_AnimationSC>().startEndCycleIdle = cycleIdle;
 			npc.GetComponent<scr_SmartCellFliker>().frameForFlik = 5;
 			new GameObject("Reseau", typeof(MeshRenderer), typeof(scr_ReseauNPC)).transform.parent = npc.transform;
 		}
