@@ -141,7 +141,7 @@ public class scr_Cable : MonoBehaviour {
 
     public void SetMaskInvisible()//Le cable doit pouvoir se deplacer de n'importe quel endroit du zone d'aide,la on fait un petit cache.
     {
-        // The Unity null check covers a destroyed cable still subscribed to the time-up event.
+        // The Unity null check skips a cable that is already destroyed.
         if (this != null)
         {
             transform.GetChild(0).gameObject.SetActive(false);
@@ -190,6 +190,10 @@ public class scr_Cable : MonoBehaviour {
 		// Subscribed to a static event, so every cable locks when time runs out.
 		scr_ManagerNewStyle.TimeIsUp+=new scr_ManagerNewStyle.TimeupEventHandler(LockCable);
 		player= GameObject.FindGameObjectWithTag("Player");
+	}
+
+	void OnDestroy () {
+		scr_ManagerNewStyle.TimeIsUp-=new scr_ManagerNewStyle.TimeupEventHandler(LockCable);
 	}
 
     private Vector3 MousePosition;

@@ -44,9 +44,8 @@ public class scr_Light : MonoBehaviour {
 	void Start () {
 		am = gameObject.GetComponent<Animator>();
 		
-		// Subscribes to static events and never unsubscribes, so handlers from destroyed lights
-		// stay attached for the rest of the session; the null checks on am only guard against a
-		// missing Animator.
+		// Subscribes to static events; OnDestroy unsubscribes. The null checks on am only guard
+		// against a missing Animator.
 		scr_ManagerNewStyle.AllPortsAreConnected += LauchCheckRunningAnimation;
 		scr_ManagerNewStyle.AllThePortsAreWellConnected += LaunchGoodSequenceAnimation;
 		scr_ManagerNewStyle.CheckingIsOver += CheckingOver;		
@@ -58,6 +57,12 @@ public class scr_Light : MonoBehaviour {
 		man= GameObject.FindGameObjectWithTag("Manager").GetComponent<scr_ManagerNewStyle>();
 
 		
+	}
+	
+	void OnDestroy () {
+		scr_ManagerNewStyle.AllPortsAreConnected -= LauchCheckRunningAnimation;
+		scr_ManagerNewStyle.AllThePortsAreWellConnected -= LaunchGoodSequenceAnimation;
+		scr_ManagerNewStyle.CheckingIsOver -= CheckingOver;
 	}
 	
 	void Update () {

@@ -187,9 +187,11 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 			j++;
 		}
 		
-		// On the second board, the cable whose ID was drawn last is taken out of the sequence.
+		// On the second board, the cable whose ID was drawn last is taken out of the sequence, after
+		// the one an earlier draw took out is put back.
 		if (_step ==2)
 		{
+		foreach (GameObject obj in _CableGameObjectList) {obj.GetComponent<scr_Cable>().SetInSequence();}
 		foreach (GameObject obj in _CableGameObjectList) {
 			if (obj.GetComponent<scr_Cable>().ID == CorrectIdSequence[_CableGameObjectList.Length-1]) {				
 				obj.GetComponent<scr_Cable>().UnsetFromSequence();
@@ -292,9 +294,8 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 		
 		GameObject[] ret = tableau;
 		
-		// Goes through adjacent pairs up to PortsList.Length-2 and swaps each pair's positions
-		// with a 50% chance, so the array must hold at least as many items as there are ports.
-		for (int a = 0; a<PortsList.Length-1; a++)
+		// Goes through the array's adjacent pairs and swaps each pair's positions with a 50% chance.
+		for (int a = 0; a<ret.Length-1; a++)
 		{	
 			choosetheparity = UnityEngine.Random.value;		
 			if (choosetheparity >=.5f)
@@ -349,6 +350,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 		
 		goodports.Clear();
 		wronports.Clear();
+		NumberOfOkPorts=0;
 
 		// _completionratio is rolled back to its value from before the last check, so repeated
 		// reads inside one connection round are not counted twice.
@@ -606,15 +608,15 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 	void Update ()
 	{
 		
-		// This calls TimeIsUp without a null check, so it throws if nothing is subscribed. It also
-		// runs on every frame while the ratio stays full.
-		if (_completionratio == PortsList.Length)
+		// A full ratio ends the board once, like the timeout below.
+		if (_completionratio == PortsList.Length && TimeIsUp != null && m>0)
 		{TimeIsUp();
 			_timeref.StopTimer();
+			m--;
 
 		}
 		
-		// m limits the timeout to firing once; AllowChecking adds to it again.
+		// m limits TimeIsUp to firing once per board; AllowChecking adds to it again.
 		if (GetComponent<scr_Time>().IsFinish == true && TimeIsUp != null && m>0) {
 			
 			gamedone = true;

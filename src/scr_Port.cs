@@ -150,9 +150,9 @@ public class scr_Port : MonoBehaviour
 		numberofobjectsinside--;
 		element=other.GetComponent<scr_Cable>();
 		element.IsRepostionable=true;
-		// If exactly one object is still inside, that cable stays plugged and nothing is reset.
-		// Any other count runs the full disconnect.
-		if(numberofobjectsinside == 1){
+		// If exactly one object is still inside and the one leaving is not the plugged cable, that
+		// cable stays plugged and nothing is reset. Anything else runs the full disconnect.
+		if(numberofobjectsinside == 1 && (!InUse || element!=cableconnected)){
 		}
 		else
 		{

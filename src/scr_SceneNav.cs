@@ -55,6 +55,12 @@ public class scr_SceneNav : MonoBehaviour
 		go=Instantiate (UIEND,new Vector3(1000,1000,1000),Quaternion.identity) as GameObject;
 	}
 
+	void OnDestroy()
+	{
+		scr_ManagerNewStyle.AllThePortsAreWellConnected-=new scr_ManagerNewStyle.AllGreatConnectedEventHandler(OverTimeOut);
+		scr_ManagerNewStyle.TimeIsUp-=new scr_ManagerNewStyle.TimeupEventHandler(OverTimeOut);
+	}
+
 	public void ResetGameOver()
 	{
 		GameIsOver=false;
@@ -100,13 +106,14 @@ public class scr_SceneNav : MonoBehaviour
 		{
 		   SourceRef.Stop();
 		   if(!Sources[1].isPlaying){Sources[1].Play();}
-			// The end screen shows success only if the timer has not gone negative.
-			if(timeref.TimeRemaining >=0)
+			// The end screen shows success only if time remains; otherwise the branch above has
+			// already asked for the score scene.
+			if(timeref.TimeRemaining >0)
 			{go.GetComponentInChildren<scr_EndGame>().ActivateGUI(true,manager.difficulty);}
 			else
 			{go.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,manager.difficulty);}
-			if(timeref.TimeRemaining<0){scr=0;backup=0;}
-			Invoke("GoToScoreScene",3.0f);
+			if(timeref.TimeRemaining<=0){scr=0;backup=0;}
+			else Invoke("GoToScoreScene",3.0f);
 		}
 		goonce=false;
 		}
@@ -129,7 +136,6 @@ public class scr_SceneNav : MonoBehaviour
 			break;
 		case "scn_MasterConnectCYVEFEN - Copy":
 			Application.LoadLevel("scn_MasterConnectCYVEFEN_2");
-			GetComponent<scr_GotToSceneScore>().GoToSceneScore(temp);
 			break;
 		case "scn_MasterConnectCYVEFEN_2":
 			Reinitialize(persistentscore);

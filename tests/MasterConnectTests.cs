@@ -52,9 +52,9 @@ public class MasterConnectTests : EngineTest
 		return cable;
 	}
 
-	/// <summary>Board 1: two ports, two cables over the scr_Init trigger; board 2 (x 20): three
-	/// cables, the third the one left out of the sequence.</summary>
-	void Build(float time1)
+	/// <summary>Board 1: n ports, n cables over the scr_Init trigger; board 2 (x 20): n + 1
+	/// cables, the last the one left out of the sequence.</summary>
+	void Build(float time1, int n = 2)
 	{
 		scene = Make("Scene");
 		Obj("pre_Maincamera", "MainCamera", new Vector3(0, 0, -10), null, typeof(Camera));
@@ -70,11 +70,11 @@ public class MasterConnectTests : EngineTest
 		Obj("Arrow", "Untagged", Vector3.zero, hand);
 		GameObject init = Obj("Init", "Untagged", new Vector3(0, -3), null, typeof(BoxCollider), typeof(scr_Init));
 		init.GetComponent<BoxCollider>().isTrigger = true;
-		init.transform.localScale = new Vector3(10, 1, 1);
+		init.transform.localScale = new Vector3(5 * n, 1, 1);
 		GameObject pack = Obj("PortPack", "PortPack", Vector3.zero, null);
-		ports = new[] { Port(pack, -2), Port(pack, 2) };
-		cables1 = new[] { Cable(1, -2, true), Cable(2, 2, true) };
-		cables2 = new[] { Cable(3, 17, false), Cable(4, 20, false), Cable(5, 23, false) };
+		ports = Enumerable.Range(0, n).Select(i => Port(pack, 4 * i - 2 * (n - 1))).ToArray();
+		cables1 = Enumerable.Range(0, n).Select(i => Cable(i + 1, 4 * i - 2 * (n - 1), true)).ToArray();
+		cables2 = Enumerable.Range(0, n + 1).Select(i => Cable(n + 1 + i, 20 + 3 * (i - n / 2), false)).ToArray();
 
 		GameObject end = Engine.MakePrefab("pre_EndGame");
 		GameObject child = new GameObject("EndGame");
@@ -94,7 +94,7 @@ public class MasterConnectTests : EngineTest
 		man.DispositionOrderedPorts = ports.Select(p => p.gameObject).ToArray();
 		man.tableau1Cables = cables1.Select(c => c.gameObject).ToArray();
 		man.Tableau2Cables = cables2.Select(c => c.gameObject).ToArray();
-		man.UniqueTable2CablesList = new[] { cables2[2] };
+		man.UniqueTable2CablesList = new[] { cables2[n] };
 		man.TransFrom = init.transform;
 		scr_SceneNav nav = mgr.GetComponent<scr_SceneNav>();
 		nav.NextCameraPosition = Obj("Board2", "Untagged", new Vector3(20, 0, -10), null).transform;
@@ -127,6 +127,10 @@ public class MasterConnectTests : EngineTest
 	public void J11_CablesDraggedIntoTheRightPortsOfBothBoards_ScoreOfBoth_ACableOutOfTheSequenceGoesBack()
 	{
 		Build(40);
+		// Each board's win raises the win event and TimeIsUp once, even after a wrong check.
+		int wins = 0, timeUps = 0;
+		scr_ManagerNewStyle.AllThePortsAreWellConnected += () => wins++;
+		scr_ManagerNewStyle.TimeIsUp += () => timeUps++;
 		foreach (scr_Port p in ports) Drag(For(cables1, p), p);
 		Assert.True(Engine.StepUntil(() => ports[0].lumos.GetBool("GoodSequence"), 60));
 		int score = scr_Score.CalculeScoreMasterConnect(timer.TimeRemaining);
@@ -150,7 +154,67 @@ public class MasterConnectTests : EngineTest
 		Assert.Equal("tex_ScoreAvatarRookie", End.spriteAvatar.spriteName);
 		Assert.True(Engine.StepUntil(() => Application.loadedLevelName == "scn_ScoreScreen", 200));
 		Assert.Equal(score, PlayerPrefs.GetInt("TemporaireScore"));
+		Assert.Equal(2, wins);
+		Assert.Equal(2, timeUps);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void PluggedCableSentBackWhileAnotherIsHeldOverItsPort_ThePortIsFree()
+	{
+		Build(40);
+		foreach (scr_Port p in ports) Drag(For(cables1, p), p);
+		Assert.True(Engine.StepUntil(() => man.TableauActuel == scr_ManagerNewStyle.Tableau.Tableau2, 600));
+		scr_Cable odd = cables2[2], right = For(cables2, ports[0]);
+		Drag(For(cables2, ports[1]), ports[1]);
+		Drag(odd, ports[0]);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(right.transform.position);
+		Input.SetMouseButton(0, true);
+		Frames(2);
+		Input.mousePosition = Camera.main.WorldToScreenPoint(ports[0].transform.position);
+		Assert.True(Engine.StepUntil(() => odd.transform.position.y < 0, 60));
+		Assert.False(ports[0].IsInUse());
+		Assert.False(ports[0].lumos.GetBool("IsConnected"));
+		Input.SetMouseButton(0, false);
+		Frames(3);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void Board2DrawnAgain_OnlyTheLastDrawnCableIsLeftOut_TheBoardCanBeWon()
+	{
+		UnityEngine.Random.seed = 3;  // board 2's first draw matches the layout, so it is drawn again
+		Build(40, 4);
+		man.UniqueTable2CablesList = cables2;
+		foreach (scr_Port p in ports) Drag(For(cables1, p), p);
+		Assert.True(Engine.StepUntil(() => man.TableauActuel == scr_ManagerNewStyle.Tableau.Tableau2, 600));
+		foreach (scr_Port p in ports) Drag(For(cables2, p), p);
+		Assert.True(Engine.StepUntil(() => End.panelEndGame.activeSelf, 60));
+		Assert.Equal("tex_ScoreAvatarRookie", End.spriteAvatar.spriteName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LeftMidGameThenPlayedAgain_TheBoardStillEnds()
+	{
+		Build(40);
+		Application.LoadLevel("scn_MenuScreen");
+		Frames(1);
+		Build(40);
+		foreach (scr_Port p in ports) Drag(For(cables1, p), p);
+		Assert.True(Engine.StepUntil(() => man.TableauActuel == scr_ManagerNewStyle.Tableau.Tableau2, 600));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LoadNextSceneOnTheFirstCyvefenScene_LoadsTheSecond()
+	{
+		Application.LoadLevel("scn_MasterConnectCYVEFEN - Copy");
+		Frames(1);
+		Build(40);
+		man.GetComponent<scr_SceneNav>().LoadNextScene();
+		Frames(1);
+		Assert.Equal("scn_MasterConnectCYVEFEN_2", Application.loadedLevelName);
 	}
 
 	[Fact]
