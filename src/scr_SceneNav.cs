@@ -136,6 +136,7 @@ public class scr_SceneNav : MonoBehaviour
 			break;
 		case "scn_MasterConnectCYVEFEN - Copy":
 			Application.LoadLevel("scn_MasterConnectCYVEFEN_2");
+			GetComponent<scr_GotToSceneScore>().GoToSceneScore(temp);
 			break;
 		case "scn_MasterConnectCYVEFEN_2":
 			Reinitialize(persistentscore);

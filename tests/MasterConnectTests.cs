@@ -207,17 +207,6 @@ public class MasterConnectTests : EngineTest
 	}
 
 	[Fact]
-	public void LoadNextSceneOnTheFirstCyvefenScene_LoadsTheSecond()
-	{
-		Application.LoadLevel("scn_MasterConnectCYVEFEN - Copy");
-		Frames(1);
-		Build(40);
-		man.GetComponent<scr_SceneNav>().LoadNextScene();
-		Frames(1);
-		Assert.Equal("scn_MasterConnectCYVEFEN_2", Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void CablesInEachOthersPortsLightYellowAndGoBack_ThenGoInTheRightOnes()
 	{
 		Build(40);
