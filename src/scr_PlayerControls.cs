@@ -725,7 +725,7 @@ public class scr_PlayerControls : MonoBehaviour
 			if(Coll.gameObject == Rat && RatSettings.ratIsHere)
 			{
 				ratTouched    = true;
-				ratKillSound.PlayScheduled(1f);
+				ratKillSound.PlayScheduled(AudioSettings.dspTime + 1f);
 				audio.enabled = false;
 			}
 			

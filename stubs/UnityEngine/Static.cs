@@ -61,6 +61,12 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>The audio clock, on the stand-in's frame time.</summary>
+	public static class AudioSettings
+	{
+		public static double dspTime { get { return Time.time; } }
+	}
+
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 
 	public static class Screen
