@@ -196,11 +196,11 @@ public class scr_CamMove : MonoBehaviour
         }
         else
             canLookForLastPnj = false;
-        if (canLookForLastPnj)
+        if (canLookForLastPnj && !Gamemanager.StopTheGame)
         {
             MoveToCible(this.gameObject.transform.position);
         }
-        // Stopping the game clears the follow flag after this frame's follow step.
+        // Once the game stops, the camera no longer follows, and the follow flag is cleared.
         if (Gamemanager.StopTheGame)
         {
             canLookForLastPnj = false;

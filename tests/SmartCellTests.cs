@@ -103,6 +103,16 @@ public class SmartCellTests : EngineTest
 		Assert.InRange(cam.position.x, 0.1f, 2.5f);
 		Assert.True(Engine.StepUntil(() => cam.position.x == 6f, 60));
 		Assert.Equal(2f, cam.position.y);
+
+		// A game that ends while the camera glides to the last geek, 8 units from LevelCenter: the camera still reaches the centre and zooms out.
+		Engine.Reset();
+		BuildScene(false, 60f, false, (-2, 0, Geek, 1), (8, 0, Geek, 1));
+		cam = Camera.main.transform;
+		Tap(-2, -1.5f); Tap(-2, 1.5f);
+		ClickPopup(scr_Enums.TAGS_UI.SC_UIResolve);
+		Tap(-2, 2f); Tap(7, -1.5f);
+		Assert.True(manager.StopTheGame);
+		Assert.True(Engine.StepUntil(() => cam.position.x == 0f && Camera.main.orthographicSize >= 8f, 50));
 	}
 
 	[Fact]
