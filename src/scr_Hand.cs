@@ -23,23 +23,23 @@ public class scr_Hand : MonoBehaviour {
 	Vector3 LimiteHaute;
 	Vector3 LimiteBasse;
 
-	GameObject go1;
-	GameObject go2;
+	GameObject handsprite;
+	GameObject secondsprite;
 	
-	scr_SpriteFliker _fikrref;
+	scr_SpriteFliker _flikerref;
 	
 	float rw;
 	float rh;
 	
 	float frt;
 	
-	GameObject Cabletoflow;
+	GameObject Cabletofollow;
 	
 	void Awake(){
 		// Children 0 and 1 are looked up by index, so the hierarchy order of this object's
 		// children must not change.
-		go1 = transform.GetChild(0).gameObject;
-		go2 = transform.GetChild(1).gameObject;	
+		handsprite = transform.GetChild(0).gameObject;
+		secondsprite = transform.GetChild(1).gameObject;	
 		
 		activecamera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
 		// The two tagged markers are converted to screen space once, in Awake, so later camera
@@ -54,11 +54,11 @@ public class scr_Hand : MonoBehaviour {
 		hratio = Screen.width/1280;
 		vratio = Screen.height/720;
 		
-		_fikrref=GameObject.Find("pre_CableT1_flk").transform.GetChild(1).GetComponent<scr_SpriteFliker>();
+		_flikerref=GameObject.Find("pre_CableT1_flk").transform.GetChild(1).GetComponent<scr_SpriteFliker>();
 	}
 	
 	public void SetCableTofolow(GameObject obj){
-		Cabletoflow = obj;
+		Cabletofollow = obj;
 	}
 	
 	void Update () {
@@ -69,18 +69,18 @@ public class scr_Hand : MonoBehaviour {
 		
 		// The hand is held at a fixed offset of (-1.4, -1.6) from the cable and at a fixed z, so
 		// the cable's own depth never moves it.
-		if(Cabletoflow!=null)
-			transform.position = new Vector3(Cabletoflow.transform.position.x - 1.4f, Cabletoflow.transform.position.y - 1.6f, initialzpos);
+		if(Cabletofollow!=null)
+			transform.position = new Vector3(Cabletofollow.transform.position.x - 1.4f, Cabletofollow.transform.position.y - 1.6f, initialzpos);
 		
 		if (Input.GetMouseButtonUp(0)) {
-			go1.SetActive(false);
-			go2.SetActive(false);
+			handsprite.SetActive(false);
+			secondsprite.SetActive(false);
 
 			}		
 
 		// While the first child sprite is shown, the cable flicker hint is switched off.
-		if (go1.activeInHierarchy) {
-			_fikrref.Fliker=false;}
+		if (handsprite.activeInHierarchy) {
+			_flikerref.Fliker=false;}
 		
 		rw = Screen.width*.11328125f;
 		rh=Screen.height*.225f;
