@@ -10,7 +10,7 @@ public class scr_SceneNav : MonoBehaviour
 	private scr_Time timeref;
     private int scr;
     private scr_ManagerNewStyle manager;
-    private int temp;
+    private int totalscore;
     public scr_GotToSceneScore SceneScript;
     private int timetrap;
     private Animator Anime;
@@ -34,7 +34,7 @@ public class scr_SceneNav : MonoBehaviour
 	private float beetweencamx;
 	private bool turnonce=false;
 	public GameObject[] maskzonespack;
-	private GameObject go;
+	private GameObject endscreen;
     private bool runable=true;
     private int bonus=50;
     /// <summary>
@@ -52,7 +52,7 @@ public class scr_SceneNav : MonoBehaviour
 		manager=GetComponent<scr_ManagerNewStyle>();
 		SourceRef=manager.GetComponent<AudioSource>();
 		beetweencamx=GameObject.Find("pre_Maincamera").transform.position.x;
-		go=Instantiate (UIEND,new Vector3(1000,1000,1000),Quaternion.identity) as GameObject;
+		endscreen=Instantiate (UIEND,new Vector3(1000,1000,1000),Quaternion.identity) as GameObject;
 	}
 
 	void OnDestroy()
@@ -71,13 +71,13 @@ public class scr_SceneNav : MonoBehaviour
 		// reaches the second board.
 		if(goonce)
 		{
-		int temp=0;
-		int temp2=manager.PortsList.Length;
+		int wellconnectedports=0;
+		int portcount=manager.PortsList.Length;
 		if(manager!=null)
-		{temp=manager.GetNumberOfWellConnectedPorts();}
+		{wellconnectedports=manager.GetNumberOfWellConnectedPorts();}
 		// Points are given only if time remains and every port is well connected. Any other
 		// outcome scores 0 and loads the score scene after 3 s.
-		if(timeref.TimeRemaining>0 && temp2==temp)
+		if(timeref.TimeRemaining>0 && portcount==wellconnectedports)
 		{
 		   scr=scr_Score.CalculeScoreMasterConnect(timeref.TimeRemaining);
 		   foreach(scr_Port p in manager.PortsList)
@@ -88,7 +88,7 @@ public class scr_SceneNav : MonoBehaviour
 		else
 		{
 			scr=0;
-			go.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,manager.difficulty);
+			endscreen.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,manager.difficulty);
 			Invoke("GoToScoreScene",3.0f);
 		}
 		GameIsOver=true;
@@ -100,7 +100,6 @@ public class scr_SceneNav : MonoBehaviour
                 backup=scr;
                 runable=false;
             }
-            bool z=temp2==temp;
 		//ici quand on est en table 2 : Fin -> GO to score -- code identique a scr_ManagerNewStyle
         if(manager.TableauActuel==scr_ManagerNewStyle.Tableau.Tableau2 && this!=null)
 		{
@@ -109,9 +108,9 @@ public class scr_SceneNav : MonoBehaviour
 			// The end screen shows success only if time remains; otherwise the branch above has
 			// already asked for the score scene.
 			if(timeref.TimeRemaining >0)
-			{go.GetComponentInChildren<scr_EndGame>().ActivateGUI(true,manager.difficulty);}
+			{endscreen.GetComponentInChildren<scr_EndGame>().ActivateGUI(true,manager.difficulty);}
 			else
-			{go.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,manager.difficulty);}
+			{endscreen.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,manager.difficulty);}
 			if(timeref.TimeRemaining<=0){scr=0;backup=0;}
 			else Invoke("GoToScoreScene",3.0f);
 		}
@@ -132,15 +131,15 @@ public class scr_SceneNav : MonoBehaviour
 			break;
 		case "scn_MasterConnectRookie_2":
 			Reinitialize(persistentscore);
-			GetComponent<scr_GotToSceneScore>().GoToSceneScore(temp);
+			GetComponent<scr_GotToSceneScore>().GoToSceneScore(totalscore);
 			break;
 		case "scn_MasterConnectCYVEFEN - Copy":
 			Application.LoadLevel("scn_MasterConnectCYVEFEN_2");
-			GetComponent<scr_GotToSceneScore>().GoToSceneScore(temp);
+			GetComponent<scr_GotToSceneScore>().GoToSceneScore(totalscore);
 			break;
 		case "scn_MasterConnectCYVEFEN_2":
 			Reinitialize(persistentscore);
-			GetComponent<scr_GotToSceneScore>().GoToSceneScore(temp);
+			GetComponent<scr_GotToSceneScore>().GoToSceneScore(totalscore);
 			break;
 		default:
 			break;
@@ -148,7 +147,7 @@ public class scr_SceneNav : MonoBehaviour
 	}
     void Reinitialize(int lastvalue) //reinitialize game
 	{
-		temp=lastvalue;
+		totalscore=lastvalue;
 		persistentscore=0;
 	}
 	void movemt()
