@@ -57,7 +57,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 	
 	int NumberOfOkPorts;
 	
-	int ReadingLimte;
+	int ReadingCount;
 	
 
 	[HideInInspector]
@@ -91,11 +91,11 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 	public bool GameWon;
 	
 	ArrayList goodports = new ArrayList();
-	ArrayList wronports = new ArrayList();
+	ArrayList wrongports = new ArrayList();
 	
 	double Syncdelay = .4;
 	public float _LateSyncdelay=.2f;
-	int m=1;
+	int _timeupleft=1;
 	
 	[HideInInspector]
 	public bool AllPortsLockables = true;
@@ -237,8 +237,6 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 		}
 		
 		int ok = 0;
-		int hardshortor=0;
-		int[] avrakadabra;
 		
 		int variabletoiterate=0;
 		
@@ -285,7 +283,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 	
 	public void AllowChecking()
 	{
-		m++;
+		_timeupleft++;
 	}
 	
 	GameObject[] RandomizeCablePosition(GameObject[] tableau) {
@@ -349,7 +347,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 	void AreCableWellConnectedToSocles() {
 		
 		goodports.Clear();
-		wronports.Clear();
+		wrongports.Clear();
 		NumberOfOkPorts=0;
 
 		// _completionratio is rolled back to its value from before the last check, so repeated
@@ -392,7 +390,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 					LightScript.SetJumpState(true);	
 				}
 				
-				wronports.Add(PortsList[i]);
+				wrongports.Add(PortsList[i]);
 				
 				PortsList[i].realeasecable();
 				PortsList[i].GetConnectedCable().Move();
@@ -413,7 +411,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 	
 			if (AllThePortsAreWellConnected != null) {
 				
-				ReadingLimte++;
+				ReadingCount++;
 				
 				AllThePortsAreWellConnected();
 				
@@ -430,7 +428,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 				}
 				
 				// After five well-connected reads, the checks stop until the next disconnection.
-				if (ReadingLimte>4) {		
+				if (ReadingCount>4) {		
 					waitingfornextdeconnectionevent=true;				
 				}
 				
@@ -514,7 +512,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 	public void DeconnectionEvent() {
 		
 		waitingfornextdeconnectionevent = false;
-		ReadingLimte=0;
+		ReadingCount=0;
 	}
 	
 	public void synclauching() {
@@ -577,7 +575,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 		_readonce=true;
 		AllPortsLockables=false;
 
-		ReadingLimte=0;
+		ReadingCount=0;
 		
 	}
 
@@ -609,20 +607,20 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 	{
 		
 		// A full ratio ends the board once, like the timeout below.
-		if (_completionratio == PortsList.Length && TimeIsUp != null && m>0)
+		if (_completionratio == PortsList.Length && TimeIsUp != null && _timeupleft>0)
 		{TimeIsUp();
 			_timeref.StopTimer();
-			m--;
+			_timeupleft--;
 
 		}
 		
-		// m limits TimeIsUp to firing once per board; AllowChecking adds to it again.
-		if (GetComponent<scr_Time>().IsFinish == true && TimeIsUp != null && m>0) {
+		// _timeupleft limits TimeIsUp to firing once per board; AllowChecking adds to it again.
+		if (GetComponent<scr_Time>().IsFinish == true && TimeIsUp != null && _timeupleft>0) {
 			
 			gamedone = true;
 			TimeIsUp();
 			
-			m--;
+			_timeupleft--;
 			
 		}	
 		
@@ -648,7 +646,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 			
 			// Checks the ports _LateSyncdelay seconds after the last full connection. It stops
 			// after ten reads, or while waiting for a disconnection.
-			if (Time.timeSinceLevelLoad >= _timetrap + _LateSyncdelay && CheckingIsOver != null && !waitingfornextdeconnectionevent && ReadingLimte<10) {
+			if (Time.timeSinceLevelLoad >= _timetrap + _LateSyncdelay && CheckingIsOver != null && !waitingfornextdeconnectionevent && ReadingCount<10) {
 				
 				CheckingIsOver ();
 				AreCableWellConnectedToSocles ();
@@ -656,7 +654,7 @@ public class scr_ManagerNewStyle : MonoBehaviour {
 				
 				waitingfornextdeconnectionevent = true;
 				
-				ReadingLimte++;
+				ReadingCount++;
 				
 			}
 			
