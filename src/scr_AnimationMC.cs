@@ -118,8 +118,7 @@ public class scr_AnimationMC : MonoBehaviour{
     {
         if (CurrentAnimation != "Fail")
         {
-            var backAnimator = GameObject.Find("pre_Avatar").GetComponent<Animator>();
-            backAnimator.SetBool("Failed", false);
+            GameObject.Find("pre_Avatar").GetComponent<Animator>().SetBool("Failed", false);
         }
         if (CurrentAnimation != "Iddle")
         {
