@@ -198,7 +198,7 @@ public class scr_Cable : MonoBehaviour {
 
     private Vector3 MousePosition;
     private Vector3 touchposition;
-    private Vector3 step,InitialPosition;
+    private Vector3 worldposmouse,InitialPosition;
     private float x,y;
     private string ystate;
     private Vector3 newpostouch;
@@ -239,9 +239,9 @@ public class scr_Cable : MonoBehaviour {
 				{
 						MousePosition=new Vector3(Input.mousePosition.x,Input.mousePosition.y,transform.position.z);
 						
-						step=camera.ScreenToWorldPoint(new Vector3(MousePosition.x,MousePosition.y,transform.position.z));
+						worldposmouse=camera.ScreenToWorldPoint(new Vector3(MousePosition.x,MousePosition.y,transform.position.z));
 						
-						newposmouse=new Vector3(step.x,step.y,transform.position.z);
+						newposmouse=new Vector3(worldposmouse.x,worldposmouse.y,transform.position.z);
 									
 						transform.localPosition=newposmouse;
 						
@@ -316,7 +316,6 @@ public class scr_Cable : MonoBehaviour {
 
 	void OnTriggerStay(Collider other)
 	{
-		scr_Port monscrport=other.transform.GetComponent<scr_Port>();
 		scr_Cable cblcollider=other.GetComponent<scr_Cable>();
 		// Counts as connected only once the drag has ended while still over a port.
 		if(other.tag=="Port" && !IsDragged)
