@@ -37,7 +37,7 @@ public class Spawner : MonoBehaviour {
 	void SpawnObject(int NumberOfObjects,GameObject Objecttospawn)
 	{
 //Generation des cables et ports
-		GameObject internum;
+		GameObject cableclone;
 		Vector3 vect;
 		// Creates NumberOfObjects minus one clones; zero or one creates none.
 		for(int i=0;i<NumberOfObjects-1;i++) {
@@ -57,11 +57,11 @@ public class Spawner : MonoBehaviour {
 				Debug.Log(CableRedundantPortOfset);
 				CableRedundantPortOfset+=CableOffset;
 				vect=new Vector3(CableRedundantPortOfset, Objecttospawn.transform.position.y,Objecttospawn.transform.position.z);
-				internum=(GameObject)Instantiate(Objecttospawn,vect,Quaternion.identity);
+				cableclone=(GameObject)Instantiate(Objecttospawn,vect,Quaternion.identity);
 				// Each clone gets its own random colour from the pool, so colours can repeat; an
 				// empty pool throws.
-				internum.renderer.material.color=CableColorsPool[Random.Range(0,CableColorsPool.Length)];
-				internum.GetComponent<scr_Cable>().SetInitialposition(vect);
+				cableclone.renderer.material.color=CableColorsPool[Random.Range(0,CableColorsPool.Length)];
+				cableclone.GetComponent<scr_Cable>().SetInitialposition(vect);
 			}
 		}
 
