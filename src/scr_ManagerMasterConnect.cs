@@ -27,8 +27,8 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 	
 	int[] CorrectSequence;
 	
-	string texti;
-	string textyou;
+	string portstext;
+	string resulttext;
 	
 	float timetrap;
 	bool runonce =true;
@@ -38,8 +38,8 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 		ListCables = GameObject.FindObjectsOfType<scr_Cable>();
 		listPorts = GameObject.FindObjectsOfType<scr_Port>();
 
-		textyou = "Nothing";
-		texti="yeah!";
+		resulttext = "Nothing";
+		portstext="yeah!";
 		
 		// One distinct cable a port, drawn at random, held as the cables' ids.
 		CorrectSequence = SortingCableGoodSequence();
@@ -205,8 +205,8 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 	
 	void OnGUI () {
 	
-		GUI.Label(new Rect(620,10, 400, 50), textyou);
-		GUI.Label (new Rect(420, 70, 400, 50), texti);
+		GUI.Label(new Rect(620,10, 400, 50), resulttext);
+		GUI.Label (new Rect(420, 70, 400, 50), portstext);
 	
 	}
 	
@@ -214,7 +214,7 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 	void Update ()
 	{
 		if(IsAllPortsConnected())
-		{texti = " All Ports Connected";
+		{portstext = " All Ports Connected";
 			
 			if (AllPortsAreConnected != null) {
 				
@@ -238,13 +238,13 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 					SetCodeColors();
 					
 					if (isTheGoodSequence())
-					{textyou = "WON!!!";
+					{resulttext = "WON!!!";
 						
 						if (AllThePortsAreWellConnected != null) {AllThePortsAreWellConnected();}
 						
 					}
 					
-					else{textyou ="Wait results!!!" + isTheGoodSequence();
+					else{resulttext ="Wait results!!!" + isTheGoodSequence();
 					}
 				}
 				
@@ -261,7 +261,7 @@ public class scr_ManagerMasterConnect : MonoBehaviour
 			
 		}
 		else
-		{texti="A or Some Ports are not connected";
+		{portstext="A or Some Ports are not connected";
 		}
 	}
 }
