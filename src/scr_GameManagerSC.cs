@@ -98,9 +98,9 @@ public class scr_GameManagerSC : MonoBehaviour
 	private Rect LastPositionOnScene;
 
 	//to get smartCellCounter decreate
-	private int tmp;
+	private int cellsInHand;
 	//GameObject to store end of game GUI
-	private GameObject go;
+	private GameObject endGameGUI;
 
 	//Predropcell prefab
 	public GameObject UIEndGame,PreUIDropCell,PreUIResolvePuzzle, PreUIGeek;
@@ -209,9 +209,9 @@ public class scr_GameManagerSC : MonoBehaviour
 		//prepare to draw my npc in the canvas using the Rect  
 		Rects = GetCellsPositionOnGui();
 		
-		// The end screen is created once, far from the scene, and stays in go. Update later calls
+		// The end screen is created once, far from the scene, and stays in endGameGUI. Update later calls
 		// ActivateGUI on it with the result.
-		go = (GameObject)Instantiate(UIEndGame,new Vector3(1000,1000,1000),Quaternion.identity);  
+		endGameGUI = (GameObject)Instantiate(UIEndGame,new Vector3(1000,1000,1000),Quaternion.identity);  
 	}
 
 	//GUI generator -dev-
@@ -235,16 +235,16 @@ public class scr_GameManagerSC : MonoBehaviour
 		{
 			//Create the begin Group
 			if(actifSmartCellCounter != 0)
-				tmp = nbreSmartCell - actifSmartCellCounter;
+				cellsInHand = nbreSmartCell - actifSmartCellCounter;
 			else
-				tmp = nbreSmartCell;
+				cellsInHand = nbreSmartCell;
 			//group the smart cell route icon
 			GUI.BeginGroup(new Rect(Routx,Routy,Routw,Routh));
-			if(tmp != 0)
+			if(cellsInHand != 0)
 			{
 				// Only cells still in hand are drawn. Icon i sits at (i+1)*margin + i*width, so
 				// icon 2 is at 3*5 + 2*115.2 = 245.4.
-				for(int i = 0; i < tmp; i++)
+				for(int i = 0; i < cellsInHand; i++)
 				{
 					//Architecture :
 					// 1iem marge + (1iem * nb_case act) + (taille * nb_case_actives) + 2iem marge + (2iem * nb_case)+(taille*nb_case_actives) + ...
@@ -448,9 +448,9 @@ public class scr_GameManagerSC : MonoBehaviour
 				
 				win = true;
 				
-				if(go != null)
+				if(endGameGUI != null)
 				{
-					go.GetComponentInChildren<scr_EndGame>().ActivateGUI(true, difficulty);
+					endGameGUI.GetComponentInChildren<scr_EndGame>().ActivateGUI(true, difficulty);
 				}
 				
 				//write the game manager
@@ -558,9 +558,9 @@ public class scr_GameManagerSC : MonoBehaviour
 			// Running out of time always ends as a loss.
 			if(win.Equals(false))
 			{
-				if(go != null)
+				if(endGameGUI != null)
 				{
-					go.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,difficulty);
+					endGameGUI.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,difficulty);
 				}
 				
 				timer.StartPause();
@@ -889,18 +889,18 @@ public class scr_GameManagerSC : MonoBehaviour
 	public bool AreAllNPCOnnected()
 	{
 		// An empty NPC list counts as all connected.
-		bool b = true;
+		bool allConnected = true;
 		
 		foreach(scr_NPCBehavior pnj in persNonJoueurs)
 		{
 			if(!pnj.IsConnected)
 			{
-				b = false;
+				allConnected = false;
 				break;
 			}
 		}
 		
-		return b;
+		return allConnected;
 	}
 	
 	public System.Collections.Generic.List<int> IDs { get; private set; }
