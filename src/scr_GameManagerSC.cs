@@ -427,7 +427,7 @@ public class scr_GameManagerSC : MonoBehaviour
 					timer.StartPause();
 					PREUIDROPCELLAlready = true;
 					//We instantiate the preDropCell
-					GameObject preUIDrop = (GameObject)Instantiate(PreUIDropCell,new Vector3(1000,1000,1000),Quaternion.identity);
+					Instantiate(PreUIDropCell,new Vector3(1000,1000,1000),Quaternion.identity);
 				}
 			}
 		}
@@ -476,7 +476,7 @@ public class scr_GameManagerSC : MonoBehaviour
 					{
 						PREUIResolvedAlready = true;
 						timer.StartPause();
-						GameObject preUIResolvePuzzle = (GameObject)Instantiate(PreUIResolvePuzzle,new Vector3(1000,1000,1000),Quaternion.identity);
+						Instantiate(PreUIResolvePuzzle,new Vector3(1000,1000,1000),Quaternion.identity);
 					}
 					if(objs != null)
 					{
@@ -664,7 +664,6 @@ public class scr_GameManagerSC : MonoBehaviour
 					_audioSource.clip = Retire;
 					_audioSource.Play();
 					
-					worldPositionHit = hit.point;
 					// A removed cell is moved 5000 units down instead of being destroyed. It keeps
 					// its tag, so the tag searches in Update still find it.
 					hit.collider.gameObject.transform.Translate(Vector3.down * 5000);
@@ -743,8 +742,6 @@ public class scr_GameManagerSC : MonoBehaviour
 			//Calcul de nb_case courante sur la ligne a l'aide de nbr_total_nb_case_restante && nb_case_maxigne
 			
 			float nb_cases;
-			
-			int wbboucle = 0;
 			
 			tmpX = NPCInBarWidthMargin;
 
