@@ -119,10 +119,10 @@ public class scr_NPCBehavior : MonoBehaviour
 		IndexInTheBar = -1;
 		_moodStat = scr_Enums.TYPE_MOOD_NPC_SC.start;
 		PREUIGeekAlreadyLaunched = false;
-		GameObject g = GameObject.FindGameObjectWithTag ("SmartCellManager");
-		if (g != null)
+		GameObject managerObject = GameObject.FindGameObjectWithTag ("SmartCellManager");
+		if (managerObject != null)
 		{
-			GameManager = g.GetComponent<scr_GameManagerSC>();
+			GameManager = managerObject.GetComponent<scr_GameManagerSC>();
 		}
 		
         this.gameObject.SetActive(true);
@@ -156,7 +156,7 @@ public class scr_NPCBehavior : MonoBehaviour
 		// schedules the next animation that matches the current mood.
 		if (_smartAnimation.TypeAnimation != scr_Enums.TYPE_ANIMATION_SC.CycleIdle && _smartAnimation.LastFrameAnimation)
 		{
-			PlayAniamtionIdle();
+			PlayAnimationIdle();
 		}
 		
 		if (!connected)
@@ -179,7 +179,7 @@ public class scr_NPCBehavior : MonoBehaviour
 		}
     }
 	
-	private void PlayAniamtionIdle()
+	private void PlayAnimationIdle()
 	{
 		if (_smartAnimation.TypeAnimation != scr_Enums.TYPE_ANIMATION_SC.CycleIdle)
 		{
