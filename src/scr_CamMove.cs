@@ -65,10 +65,10 @@ public class scr_CamMove : MonoBehaviour
             width = (coord1 - coord2).magnitude / 2 - Mathf.Abs(offset.x) + ground.transform.position.x;
             height = (coord1 - coord3).magnitude / 2 - Mathf.Abs(offset.z) + ground.transform.position.z;
         }
-        var asd = GameObject.FindGameObjectWithTag("SmartCellManager");
-        if (asd != null)
+        var managerObject = GameObject.FindGameObjectWithTag("SmartCellManager");
+        if (managerObject != null)
         {
-            Gamemanager = asd.GetComponent<scr_GameManagerSC>();
+            Gamemanager = managerObject.GetComponent<scr_GameManagerSC>();
         }
         this.gameObject.camera.transform.position = new Vector3(ground.transform.position.x, this.transform.position.y, ground.transform.position.z);
         cameraZoomStartGame = this.gameObject.camera.orthographicSize;
