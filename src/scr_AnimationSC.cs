@@ -118,11 +118,11 @@ public class scr_AnimationSC : MonoBehaviour {
 			// The column is index % columns and the row is index / columns. Index 10 with 8
 			// columns gives offset (0.25, 0.125).
 			if( _index % columns != 0){
-				int temp = _index / columns ;
-				offset = new Vector2((_index % columns) * _offsetX, temp * _offsetY);
+				int row = _index / columns ;
+				offset = new Vector2((_index % columns) * _offsetX, row * _offsetY);
 			}else{
-				int temp = _index / columns ;
-				offset = new Vector2((_index % columns) * _offsetX, temp * _offsetY);
+				int row = _index / columns ;
+				offset = new Vector2((_index % columns) * _offsetX, row * _offsetY);
 			}
 			 
 			// Start already used renderer.material, which gives this renderer its own copy.
