@@ -7,7 +7,7 @@ public class scr_ReseauNPC : MonoBehaviour
 	public Material reseauMedium;
 	public Material reseauGood;
 	
-	bool _presiousStat;
+	bool _previousStat;
 	
 	public int nbCall = 10;
 	
@@ -36,15 +36,15 @@ public class scr_ReseauNPC : MonoBehaviour
 			}
 			else
 			{
-				if (_npc.IsConnected && !_presiousStat)
+				if (_npc.IsConnected && !_previousStat)
 				{
 					renderer.material = reseauGood;
-					_presiousStat = _npc.IsConnected;
+					_previousStat = _npc.IsConnected;
 				}
-				if (!_npc.IsConnected && _presiousStat)
+				if (!_npc.IsConnected && _previousStat)
 				{
 					renderer.material = reseauBad;
-					_presiousStat = _npc.IsConnected;
+					_previousStat = _npc.IsConnected;
 				}
 			}
 		}
