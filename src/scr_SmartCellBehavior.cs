@@ -47,12 +47,12 @@ public class scr_SmartCellBehavior : MonoBehaviour
     {
         // Clears any pending retry so at most one call stays queued.
         CancelInvoke("InitRayonAction");
-        Transform go = transform.GetChild(1);
-        if (go != null)
+        Transform actionField = transform.GetChild(1);
+        if (actionField != null)
         {
             // Multiplies the existing scale, so running this twice on one child would scale it
             // twice.
-            go.localScale *= rayonAction;
+            actionField.localScale *= rayonAction;
         }
         else
         {
