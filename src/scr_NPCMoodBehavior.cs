@@ -71,7 +71,7 @@ public class scr_NPCMoodBehavior: MonoBehaviour
 	bool _moodSoundIsPlaying;
 	
 	GUITexture _guiTextureMoodNPC;
-	Transform _transforCamera;
+	Transform _transformCamera;
 	
 	Texture2D[] _texturesMood;
 	
@@ -419,13 +419,13 @@ public class scr_NPCMoodBehavior: MonoBehaviour
 	{
 		GameObject camera = GameObject.FindGameObjectWithTag("MainCamera");
 		
-		_transforCamera = camera != null ? camera.transform : null;
+		_transformCamera = camera != null ? camera.transform : null;
 		
 		_guiTextureMoodNPC = GetComponent<GUITexture>();
 		GetComponent<GUITexture>().enabled = true;
 		
 		// Without a MainCamera the camera transform stays null, and the lookup is retried 0.1 s later.
-		if (_transforCamera == null)
+		if (_transformCamera == null)
 		{
 			Invoke("InitCamera", 0.1f);
 		}
