@@ -76,7 +76,6 @@ public class scr_SelectRandomlyASceneSC : MonoBehaviour
 
     private IEnumerator LoadLevel ()
     {
-        AsyncOperation asyn = Application.LoadLevelAsync (_level);
-        yield return asyn;
+        yield return Application.LoadLevelAsync (_level);
     }	
 }
