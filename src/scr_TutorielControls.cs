@@ -33,12 +33,12 @@ public class scr_TutorielControls : MonoBehaviour
     public GameObject tutoPart1;
     public GameObject tutoPart2;
     public GameObject tutoPart3;
-    private GameObject go1;
-    private GameObject go2;
-    private GameObject go3;
+    private GameObject _tutoBox1;
+    private GameObject _tutoBox2;
+    private GameObject _tutoBox3;
     [HideInInspector]
     public static bool _offLight = true;
-    private float X;
+    private float _accelerationX;
 
     void Start()
     {
@@ -56,11 +56,11 @@ public class scr_TutorielControls : MonoBehaviour
 
     void Update()
     {
-        X = Input.acceleration.x;
+        _accelerationX = Input.acceleration.x;
         if (_showBox)
         {
             RatSettings.ratCanMove = false;
-            go1 = Instantiate(tutoPart1, new Vector3(1000, 1000, 1000), Quaternion.identity) as GameObject;
+            _tutoBox1 = Instantiate(tutoPart1, new Vector3(1000, 1000, 1000), Quaternion.identity) as GameObject;
             _showBox = false;
         }
 
@@ -80,7 +80,7 @@ public class scr_TutorielControls : MonoBehaviour
 
             if (_show2ndBox)
             {
-                go2 = Instantiate(tutoPart2, new Vector3(1000, 1000, 1000), Quaternion.identity) as GameObject;
+                _tutoBox2 = Instantiate(tutoPart2, new Vector3(1000, 1000, 1000), Quaternion.identity) as GameObject;
                 _show2ndBox = false;
             }
 
@@ -88,7 +88,7 @@ public class scr_TutorielControls : MonoBehaviour
 
             // && binds tighter than ||, so both tilt and arrow key need ratIsLeft to be false.
             // Either one resumes the game and turns the player left.
-            if (X < -PlayerControls.tiltSensibitity && RatSettings.ratIsLeft == false || Input.GetKey(KeyCode.LeftArrow) && RatSettings.ratIsLeft == false)
+            if (_accelerationX < -PlayerControls.tiltSensibitity && RatSettings.ratIsLeft == false || Input.GetKey(KeyCode.LeftArrow) && RatSettings.ratIsLeft == false)
             {
                 pausable = false;
                 Time.timeScale = 1f;
@@ -102,10 +102,10 @@ public class scr_TutorielControls : MonoBehaviour
                 PlayerControls.getSpeed = true;
 
                 onTuto = false;
-                Destroy(go2);
+                Destroy(_tutoBox2);
 
             }
-            if (X > PlayerControls.tiltSensibitity && RatSettings.ratIsRight == false || Input.GetKey(KeyCode.RightArrow) && RatSettings.ratIsRight == false)
+            if (_accelerationX > PlayerControls.tiltSensibitity && RatSettings.ratIsRight == false || Input.GetKey(KeyCode.RightArrow) && RatSettings.ratIsRight == false)
             {
                 pausable = false;
                 Time.timeScale = 1f;
@@ -115,7 +115,7 @@ public class scr_TutorielControls : MonoBehaviour
                     MetroSettings.trainSound.Play();
                 }
 
-                Destroy(go2);
+                Destroy(_tutoBox2);
 
                 PlayerControls.moveRight = true;
                 PlayerControls.getSpeed = true;
@@ -140,14 +140,14 @@ public class scr_TutorielControls : MonoBehaviour
 
         if (PlayerControls.touch == true)
         {
-            // Because go1 is destroyed here, the enclaves are switched on only once per tutorial.
-            if (go1 != null)
+            // Because _tutoBox1 is destroyed here, the enclaves are switched on only once per tutorial.
+            if (_tutoBox1 != null)
             {
                 EnclaveDroite.SetActive(true);
                 EnclaveGauche.SetActive(true);
-                if (go1 != null)
+                if (_tutoBox1 != null)
                 {
-                    Destroy(go1);
+                    Destroy(_tutoBox1);
                 }
             }
             RatSettings.ratCanMove = true;
@@ -156,9 +156,9 @@ public class scr_TutorielControls : MonoBehaviour
         if (!onTuto && !MetroSettings.isMetro)
         {
             // The null check keeps the final prompt to a single instance across frames.
-            if (go3 == null)
+            if (_tutoBox3 == null)
             {
-                go3 = Instantiate(tutoPart3, new Vector3(1000, 1000, 1000), Quaternion.identity) as GameObject;
+                _tutoBox3 = Instantiate(tutoPart3, new Vector3(1000, 1000, 1000), Quaternion.identity) as GameObject;
             }
 
             if (Input.GetMouseButtonDown(0))
@@ -166,7 +166,7 @@ public class scr_TutorielControls : MonoBehaviour
                 // The touch counter is cleared before the main level loads.
                 PlayerControls.numberOfTouch = 0;
                 Application.LoadLevel("scn_MetroRushSIBWM");
-                Destroy(go3);
+                Destroy(_tutoBox3);
             }
         }
 
