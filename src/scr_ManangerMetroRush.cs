@@ -88,7 +88,7 @@ public class scr_ManangerMetroRush : MonoBehaviour {
 	private bool _canShowUIEndGame;
 	private bool _canInvoke;
 
-	private GameObject go;
+	private GameObject _endGamePanel;
 	private int _actualNumberOfTouch;
 	private float _pourcent;
 
@@ -109,9 +109,9 @@ public class scr_ManangerMetroRush : MonoBehaviour {
 		}
 
 		// The end panel is spawned far off screen at start and only filled in by EndGame; once
-		// Destroy removes it, go becomes null and a later EndGame would log the missing-object
+		// Destroy removes it, _endGamePanel becomes null and a later EndGame would log the missing-object
 		// error.
-		go = Instantiate(UIEndGame,new Vector3(1000,1000,1000),Quaternion.identity)as GameObject;
+		_endGamePanel = Instantiate(UIEndGame,new Vector3(1000,1000,1000),Quaternion.identity)as GameObject;
 		Time.timeScale = 1;
 		_canShowUIEndGame = true;
 		CheckInspectorValues();
@@ -259,17 +259,17 @@ public class scr_ManangerMetroRush : MonoBehaviour {
 		// _canShowUIEndGame makes the panel show once, whichever path reaches here first.
 		if(_canShowUIEndGame)
 		{
-			if(go != null)
+			if(_endGamePanel != null)
 			{
 				if(_win)
 				{
-					go.GetComponentInChildren<scr_EndGame>().ActivateGUI(true,difficulty);
-					Destroy(go,timeForUIEndGameVisible);
+					_endGamePanel.GetComponentInChildren<scr_EndGame>().ActivateGUI(true,difficulty);
+					Destroy(_endGamePanel,timeForUIEndGameVisible);
 				}
 				else
 				{
-					go.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,difficulty);
-					Destroy(go,timeForUIEndGameVisible);
+					_endGamePanel.GetComponentInChildren<scr_EndGame>().ActivateGUI(false,difficulty);
+					Destroy(_endGamePanel,timeForUIEndGameVisible);
 				}
 			}
 			else
