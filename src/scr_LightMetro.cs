@@ -29,7 +29,7 @@ public class scr_LightMetro : MonoBehaviour
 		
 	
 		
-		CheckIspectorValues();
+		CheckInspectorValues();
 	}
 	
 	void Update () 
@@ -58,7 +58,7 @@ public class scr_LightMetro : MonoBehaviour
 		}
 	}
 	
-	void CheckIspectorValues()
+	void CheckInspectorValues()
 	{
 		for(_i=0;_i<TimingLightMetro.Length;_i++)
 		{
