@@ -133,10 +133,10 @@ public class scr_AnimationMR : MonoBehaviour {
 			_nbCoroutineLaunch --;
 		}
 	}
-	public void ChangeAnimationSprite(string amimationName)
+	public void ChangeAnimationSprite(string animationName)
 	{
 		Vector4 animSetting = Vector4.one;
-		switch(amimationName)
+		switch(animationName)
 		{
 			case "walkNearRouteur":
 			{
