@@ -82,14 +82,14 @@ public class scr_AnimationMR : MonoBehaviour {
 			Vector2 offset = Vector2.zero;	
 			if (_index%columns != 0)
 			{
-				int y = (int)(_index/columns);
+				int y = _index/columns;
 				// A frame index maps to column index%columns and row index/columns. For example,
 				// with 8 columns, index 10 gives an offset of (0.25, 0.125).
 				offset = new Vector2((_index%columns) * _offsetX, y * _offsetY);
 			}
 			else
 			{
-				int y = (int)(_index/columns);
+				int y = _index/columns;
 				offset = new Vector2((_index%columns) * _offsetX, y * _offsetY);
 			}
 
