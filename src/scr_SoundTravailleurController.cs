@@ -31,8 +31,7 @@ public class scr_SoundTravailleurController : MonoBehaviour
                 if (indexHappy[i] == _animation.Index)
                 {
                     // Happy must be non-empty whenever a listed frame is reached.
-                    AudioClip clip = Happy[Random.Range(0, Happy.Count)];
-                    _audioSource.clip = clip;
+                    _audioSource.clip = Happy[Random.Range(0, Happy.Count)];
                     _audioSource.Play();
                     _previousIndex = _animation.Index;
                     return;
