@@ -76,7 +76,7 @@ public class scr_PlayerControls : MonoBehaviour
 		private float			_ratioHeightLeft    = 0f;
 		private float			_ratioHeightRight   = 0f;
 	
-		private float			_timeTrap           = 0f;
+		private float			_lastTapTime        = 0f;
 	
 		private int				_width              = 0;
 	
@@ -454,7 +454,7 @@ public class scr_PlayerControls : MonoBehaviour
 			{
 				_gameStarted = true;
 				touch        = true;
-				_timeTrap    = Time.timeSinceLevelLoad;
+				_lastTapTime = Time.timeSinceLevelLoad;
 				
 				// Taps only count while standing in a routeur trigger. A tap on the current
 				// target's half adds one repair click. A tap on the other half, or with no
@@ -574,7 +574,7 @@ public class scr_PlayerControls : MonoBehaviour
 				// Idle starts after noClicDelay seconds without a tap, and only while standing at
 				// a routeur and not jumping. For example, with a last tap at 12.0 s and a delay of
 				// 1 s, idle starts at 13.0 s.
-				if(!moveLeft && !moveRight && _canWaitForIdle && Time.timeSinceLevelLoad >= _timeTrap + noClicDelay)
+				if(!moveLeft && !moveRight && _canWaitForIdle && Time.timeSinceLevelLoad >= _lastTapTime + noClicDelay)
 				{
 					_canIdle = true;
 				}
