@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class scr_MetroSettings : MonoBehaviour {
 	
-	private int _value;
+	private int _thresholdIndex;
 	private int _prev = 0;
 	private int _next;
 	private bool _giveSpeed;
@@ -82,7 +82,7 @@ public class scr_MetroSettings : MonoBehaviour {
 
 	void Start () 
 	{
-		_value =0;
+		_thresholdIndex =0;
 		_prev =0;
 		_next=1;
 		gameObject.GetComponent<BoxCollider>().enabled = true;
@@ -138,16 +138,16 @@ public class scr_MetroSettings : MonoBehaviour {
 		}
 		
 		// Equality on the tap count: the train comes only when numberOfTouch equals the next entry
-		// exactly. A list that is empty, or _value past its end, throws here.
-		if(!_MetroInWait && !isMetro && PlayerControls.numberOfTouch == nbrClicPourApparaitre[_value])
+		// exactly. A list that is empty, or _thresholdIndex past its end, throws here.
+		if(!_MetroInWait && !isMetro && PlayerControls.numberOfTouch == nbrClicPourApparaitre[_thresholdIndex])
 		{			
 			transform.position = new Vector3(-0.9f,-0.5f,startPosition.transform.position.z+10);
-			_value++;
+			_thresholdIndex++;
 		}		
 		
 		// A threshold reached while a train is still on screen is kept waiting and released once
 		// isMetro goes false.
-		if(isMetro && PlayerControls.numberOfTouch == nbrClicPourApparaitre[_value])
+		if(isMetro && PlayerControls.numberOfTouch == nbrClicPourApparaitre[_thresholdIndex])
 		{
 			_MetroInWait = true;
 			Debug.Log("Metro in wait ");
@@ -156,13 +156,13 @@ public class scr_MetroSettings : MonoBehaviour {
 		if(_MetroInWait && !isMetro)
 		{
 			transform.position = new Vector3(-0.9f,-0.5f,startPosition.transform.position.z+10);
-			_value++;
+			_thresholdIndex++;
 			_MetroInWait = false;
 		}
 		
 		// The list grows by one entry each time the index passes its end, so thresholds never run
 		// out.
-		if(_value >= nbrClicPourApparaitre.Count)
+		if(_thresholdIndex >= nbrClicPourApparaitre.Count)
 		{
 			DefaultSequence();
 		}
