@@ -156,7 +156,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 								AvatarSpeakWithOther();
 								
 								//on anime les l'agent avec une animation idle
-								UpdateAniamtionIdle();
+								UpdateAnimationIdle();
 							}
 						}else{
 							//si l'ennemi en cours est un Security Guard
@@ -181,7 +181,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 				}
 			}else{
 				//an anime l'agent en idle si le jeu est fini (pour stopper au cas ou l'animation de démarre pour le game over)
-				UpdateAniamtionIdle();
+				UpdateAnimationIdle();
 				//on stop la sound
 				_ennemis.AnimationSprite.GetComponent<scr_SoundFootStepPS>().PlaySound = false;
 				//on enleve toutes destination
@@ -267,7 +267,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 				_canChangeWaypointDestination = true;
 			}
 			//on met à jour l'animation en walk
-			UpdateAniamtionWalk();
+			UpdateAnimationWalk();
 		}else{
 			//sinon on revient au point de depart
 			_currentPosToGo = GetComponent<scr_Ennemis>().StartPoint;
@@ -277,10 +277,10 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 			
 			// When the agent is not moving, it shows idle instead of walking.
 			if(_navMesh.velocity.magnitude > 0){
-				UpdateAniamtionWalk();
+				UpdateAnimationWalk();
 				
 			}else{
-				UpdateAniamtionIdle();
+				UpdateAnimationIdle();
 			}
 			
 			
@@ -407,7 +407,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 		//on desactive le detecteur d'avatar
 		GetComponent<scr_DetectionAvatar>().enabled = false;
 		//les anim walk est remisent en place
-		UpdateAniamtionWalk();
+		UpdateAnimationWalk();
 		
 	}
 
@@ -504,7 +504,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 				//on met a jour la vitesse à 0
 				_navMesh.speed = 0;
 				//on met à jour l'animation pour look around
-				UpdateAniamtionLostAvatar();
+				UpdateAnimationLostAvatar();
 			}else{
 				//si ca fait plus longtemps que o second
 				if(_lastTimeLostAvatar+GetComponent<scr_Ennemis>().TimeAnimationLostAvatar <Time.time){
@@ -517,7 +517,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 					//on reprends un vitesse normale de depart
 					_navMesh.speed = _ennemis.MovementSpeedWalk;
 					//on met l'animation en walk
-					UpdateAniamtionWalk();
+					UpdateAnimationWalk();
 				}
 			}
 		}
@@ -550,7 +550,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 							//sinon on va en direction de l'avatar
 							_currentPosToGo = _ennemis.Avatar.transform.position;
 							//on update l'anim en run
-							UpdateAniamtionRun(_ennemis.MovementSpeedRun);
+							UpdateAnimationRun(_ennemis.MovementSpeedRun);
 						}
 					}
 				}
@@ -627,7 +627,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 						//la stewardess js passée à saut
 						_StewardessJump = true;
 						//on met l'aniamtion en run
-						UpdateAniamtionRun(_ennemis.MovementSpeedRun);
+						UpdateAnimationRun(_ennemis.MovementSpeedRun);
 					}else{//si stewardess is jump
 						//dinstance inf ou egal à celle d'atteinte d'avatar
 						if(distec <= _ennemis.DistanceTouchAvatar){
@@ -642,7 +642,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 								//on remet avatar missing à true
 								_avatarMissing = true;
 								//on met à jour les animation en walking
-								UpdateAniamtionWalk();
+								UpdateAnimationWalk();
 							}
 						}
 					}
@@ -653,10 +653,10 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 				}
 			}else if(_navMesh.velocity.magnitude >0){//stewardess se deplace
 				//on met à jour l'anime en walk
-				UpdateAniamtionWalk();
+				UpdateAnimationWalk();
 			}else{//stewardess immobile
 				//anim idle
-				UpdateAniamtionIdle();
+				UpdateAnimationIdle();
 			}
 		}
 		//si pas par avatar et n'a pas été touché par lui et son anim est pas idleFront
@@ -670,7 +670,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 				_navMesh.speed = _ennemis.MovementSpeedWalk;
 				SearchAvatar();
 			}else{
-				UpdateAniamtionIdle();
+				UpdateAnimationIdle();
 			}
 		}
 		//on revient au point de depart
@@ -678,7 +678,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 	}
 	
 	//methode pour mettre à jour l'anim de run
-	void UpdateAniamtionRun(float speed){
+	void UpdateAnimationRun(float speed){
 		//methode appele regulierement pour changer le state de l'animation
 		if(Ennemis.DirectionSprite == scr_Ennemis.DIRECTION_SPRITE.Down ){
 			// The speed is applied only when the run animation changes, not on every frame.
@@ -699,7 +699,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 		}
 	}
 	//methode pour mettre à jour l'anim de walk
-	void UpdateAniamtionWalk(){
+	void UpdateAnimationWalk(){
 		//methode appele regulierement pour changer le state de l'animation
 		if(Ennemis.DirectionSprite == scr_Ennemis.DIRECTION_SPRITE.Down ){
 			if(Ennemis.AnimationSprite.TypeAnimation != scr_Enums.TYPE_ANIMATION_PS.walkFront){
@@ -717,7 +717,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 		}
 	}
 	//methode pour mettre à jour l'anim de Idle
-	void UpdateAniamtionIdle(){
+	void UpdateAnimationIdle(){
 		//methode appele regulierement pour changer le state de l'animation
 		if(Ennemis.AnimationSprite.TypeAnimation != scr_Enums.TYPE_ANIMATION_PS.idleFront){
 			// Idle always uses the front sprite, whatever the direction.
@@ -726,7 +726,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 	}
 	
 	//methode pour mettre à jour l'anim de lostAvatar
-	void UpdateAniamtionLostAvatar(){
+	void UpdateAnimationLostAvatar(){
 		//si l'anim en cours est pas loostavatar
 		if(_ennemis.AnimationSprite.TypeAnimation != scr_Enums.TYPE_ANIMATION_PS.lostAvatar){
 			_ennemis.AnimationSprite.ChangeAnimationSprite("lostAvatar");
