@@ -616,10 +616,10 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 			}else if(_ennemis.AvatarDetected){//avatar detected
 				
 				//distance pour stewardess est la distance entre l'avatar et l'ennemi
-				float distec= Vector3.Distance(transform.position, _ennemis.Avatar.transform.position);
+				float distanceAvatar= Vector3.Distance(transform.position, _ennemis.Avatar.transform.position);
 				
 				//si distance inf ou egal à Small
-				if(distec <= Ennemis.distanceSmallStewardess){
+				if(distanceAvatar <= Ennemis.distanceSmallStewardess){
 					//si pas de saut (jump)
 					if(!_StewardessJump){
 						//on recupere la position de l'avatar
@@ -630,7 +630,7 @@ public class scr_DeplacementEnnemis : MonoBehaviour {
 						UpdateAnimationRun(_ennemis.MovementSpeedRun);
 					}else{//si stewardess is jump
 						//dinstance inf ou egal à celle d'atteinte d'avatar
-						if(distec <= _ennemis.DistanceTouchAvatar){
+						if(distanceAvatar <= _ennemis.DistanceTouchAvatar){
 							//on evite les retouches
 							_ennemis.TouchAvatar= true;
 							// TouchAvatar is set before StopAvatar, which sets it too.
