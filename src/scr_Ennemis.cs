@@ -172,11 +172,11 @@ public class scr_Ennemis : MonoBehaviour {
 	//methode recherchant la reference du player
 	void InitAvatar(){
 		//tableau d'objets aves avatar
-		GameObject[] loadAvatar = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] tabPlayers = GameObject.FindGameObjectsWithTag("Player");
 		//on cherche avatar par sa balise sinon on relance le methode au bout de 0.1 secondes
-		foreach(GameObject v in loadAvatar){
+		foreach(GameObject goPlayer in tabPlayers){
 			// When several Player objects have scr_Avatar, the last one found wins.
-			if(v.GetComponent<scr_Avatar>() != null) Avatar = v.GetComponent<scr_Avatar>();
+			if(goPlayer.GetComponent<scr_Avatar>() != null) Avatar = goPlayer.GetComponent<scr_Avatar>();
 		}
 		if(Avatar == null ){
 			// The search retries every 0.1 seconds until an avatar exists.
