@@ -105,10 +105,10 @@ public class scr_DetectionAvatar : MonoBehaviour {
 	bool IsInFieldOfView(Vector3 otherPos){
 		// A dot product above 0.5 means within 60 degrees of forward (cos 60° = 0.5), which is a
 		// 120 degree cone.
-		Vector3 po1 = this.transform.position;
-		Vector3 po2 = (otherPos - po1).normalized;
-		float angle= Vector3.Dot(po2,this.transform.forward);
-		if(angle > 0.5f){
+		Vector3 from = this.transform.position;
+		Vector3 dir = (otherPos - from).normalized;
+		float dot= Vector3.Dot(dir,this.transform.forward);
+		if(dot > 0.5f){
 			return true;
 		}
 		return false;
