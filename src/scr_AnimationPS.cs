@@ -120,10 +120,10 @@ public class scr_AnimationPS : MonoBehaviour {
 		_coroutineLaunch = stat;
 	}
 	
-	public void ChangeAnimationSprite(string amimationName){
+	public void ChangeAnimationSprite(string animationName){
 		Vector4 tempStartEnd = Vector4.one;
 		// Any other name, such as "idle", selects idleFront.
-		switch(amimationName){
+		switch(animationName){
 			case "walkFront" : _typeAnimation = scr_Enums.TYPE_ANIMATION_PS.walkFront ; tempStartEnd = startEndWalkFront ; break ;
 			case "walkBack" : _typeAnimation = scr_Enums.TYPE_ANIMATION_PS.walkBack ; tempStartEnd = startEndWalkBack ; break ;
 			case "walkLeftRight" : _typeAnimation = scr_Enums.TYPE_ANIMATION_PS.walkLeftRight ; tempStartEnd = startEndWalkLeftRight ; break ;
