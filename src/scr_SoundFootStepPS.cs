@@ -44,8 +44,7 @@ public class scr_SoundFootStepPS : MonoBehaviour {
 					for(int i = 0 ; i < indexFootStep.Count ; i ++){
 						if(indexFootStep[i] == _animation.Index){
 							// footStep must be non-empty once a listed frame is reached.
-							AudioClip sound = footStep[Random.Range (0, footStep.Count)] as AudioClip ;
-							_audioSource.clip = sound ;
+							_audioSource.clip = footStep[Random.Range (0, footStep.Count)] ;
 							_audioSource.Play();
 							
 							_previousIndex =_animation.Index;
