@@ -1055,10 +1055,10 @@ public class scr_MenuManager : MonoBehaviour
 		string nameTemp = name.Remove(0,6);
 		nameTemp = nameTemp.Replace("_", "");
 		
-		string nameMaj = nameTemp.Remove(1).ToLower();
+		string firstLetter = nameTemp.Remove(1).ToLower();
 		
 		string levelName = nameTemp.Remove(0,1);
-		levelName = nameMaj + levelName;
+		levelName = firstLetter + levelName;
 		
 		return levelName;
 	}
@@ -1132,11 +1132,11 @@ public class scr_MenuManager : MonoBehaviour
 	
 	private void SkipStory()
 	{
-		GameObject	_gridStoryMod = GameObject.Find("GridStory");
+		GameObject	gridStory = GameObject.Find("GridStory");
 		
 		// Moves the story grid to x = -9.684277 and keeps y and z. That value is left of the -7.32
 		// limit in CheckPosGrid, so the skip button hides on its next poll.
-		_gridStoryMod.transform.position = new Vector3(-9.684277f,_gridStoryMod.transform.position.y,_gridStoryMod.transform.position.z);
+		gridStory.transform.position = new Vector3(-9.684277f,gridStory.transform.position.y,gridStory.transform.position.z);
 	}
 
 	void OnPacScan()
@@ -1189,16 +1189,16 @@ public class scr_MenuManager : MonoBehaviour
 	
 	void CheckPosGrid()
 	{	
-		GameObject	_gridStoryMod = GameObject.Find("GridStory");
+		GameObject	gridStory = GameObject.Find("GridStory");
 		
 		// lock button if this button under minimum limite
-		if (_gridStoryMod.transform.position.x < -7.32f)
+		if (gridStory.transform.position.x < -7.32f)
 		{
 			GetComponent<Collider>().enabled = false;
 			GetComponentInChildren<UISprite>().enabled = false;
 		}
 		
-		if(_gridStoryMod.transform.position.x >= -7.32f)
+		if(gridStory.transform.position.x >= -7.32f)
 		{
 			GetComponent<Collider>().enabled = true;
 			GetComponentInChildren<UISprite>().enabled = true;
