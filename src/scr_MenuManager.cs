@@ -347,9 +347,7 @@ public class scr_MenuManager : MonoBehaviour
 		
 		else if (gameObject.name == "ButtonConnectTwitter")
 		{	
-			string	twStatus = TwitterRightMessage();
-			
-			PostTweet(twStatus);
+			PostTweet(TwitterRightMessage());
 		}
 		
 		else if (gameObject.tag == "TwitterPinButton")
@@ -401,9 +399,7 @@ public class scr_MenuManager : MonoBehaviour
 			
 			if(gameObject.name == "ButtonShareTW")
             {	
-				string	twStatus = TwitterRightMessage();
-					
-				PostTweet(twStatus);
+				PostTweet(TwitterRightMessage());
 			}
 			
 			if(this.gameObject.name == "ButtonShareMAIL")
@@ -695,8 +691,7 @@ public class scr_MenuManager : MonoBehaviour
 	/// </summary>
 	IEnumerator LoadLevel()
 	{
-		AsyncOperation async = Application.LoadLevelAsync(System.Convert.ToString(nextLevel));
-		yield return async;
+		yield return Application.LoadLevelAsync(System.Convert.ToString(nextLevel));
 	}
 
 	void StartLoadingLevel()
