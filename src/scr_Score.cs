@@ -133,13 +133,13 @@ public class scr_Score : MonoBehaviour {
 			// Read before SaveScore below, so this holds the game-wide best from before this run.
 			_previousHighScoreGame = System.Convert.ToInt32(str); 
 			
-			_dataManager.LoadData(FindElment(PlayerPrefs.GetString("CurrentScene")), scr_Enums.SAVE_ATTRIBUT.highScore
+			_dataManager.LoadData(FindElement(PlayerPrefs.GetString("CurrentScene")), scr_Enums.SAVE_ATTRIBUT.highScore
 			                      , out _scoreLoaded);
 			// The level's stored best is read before SaveScore writes the new score, so the screen
 			// can compare the old value with the new one.
 			_scoreOld = System.Convert.ToInt32(_scoreLoaded);
 			_scoreNew = PlayerPrefs.GetInt("TemporaireScore");
-			_dataManager.SaveScore(FindElment(PlayerPrefs.GetString("CurrentScene")),_scoreNew);
+			_dataManager.SaveScore(FindElement(PlayerPrefs.GetString("CurrentScene")),_scoreNew);
 			Invoke("AfficheHightScore", delayAfficheHighScore);
 
 			// A score of zero or less plays the losing music, and the next level is not unlocked.
@@ -391,7 +391,7 @@ public class scr_Score : MonoBehaviour {
 	/// The match is by enum name. Any string that matches nothing, including an empty one, falls
 	/// back to pacScanRookie.
 	/// </summary>
-	scr_Enums.SAVE_ELEMENT FindElment(string str){
+	scr_Enums.SAVE_ELEMENT FindElement(string str){
 		if(str == System.Convert.ToString(scr_Enums.SAVE_ELEMENT.pacScanCYVEFEN)){
 			return scr_Enums.SAVE_ELEMENT.pacScanCYVEFEN;
 		}if(str == System.Convert.ToString(scr_Enums.SAVE_ELEMENT.masterConnectRookie)){
