@@ -305,11 +305,11 @@ public class scr_Score : MonoBehaviour {
 	/// </summary>
 	void AfficheHightScore(){
 		CancelInvoke("AfficheHightScore");
-		int newScore = 0;
+		int highScoreGame = 0;
 		string hsgStr = string.Empty;
 
 		_dataManager.LoadData(scr_Enums.SAVE_ELEMENT.avatar, scr_Enums.SAVE_ATTRIBUT.highScore, out hsgStr);
-		newScore = System.Convert.ToInt32(hsgStr); 
+		highScoreGame = System.Convert.ToInt32(hsgStr); 
 		labelScoreTotal.text = hsgStr;
 	}
 
