@@ -80,11 +80,11 @@ public class scr_Time : MonoBehaviour{
 				// Each band scales the elapsed fraction by 3 so one third of MaxTime empties a
 				// full bar width. With MaxTime 30 and 5 seconds elapsed, the green part is width
 				// minus half the width.
-				float outOfUsePart = _width - (_width * (_currentTime / _maxTime)) * 3f;
-				float greenPart = _width;
+				float remainingPart = _width - (_width * (_currentTime / _maxTime)) * 3f;
+				float yellowPart = _width;
 				
-				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,greenPart,_hauteurTexture),texClockYellow);
-				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,outOfUsePart,_hauteurTexture),texClockGreen);
+				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,yellowPart,_hauteurTexture),texClockYellow);
+				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,remainingPart,_hauteurTexture),texClockGreen);
 	
 			}
 			else if(_timeRemaining > _redFloor){
@@ -101,12 +101,12 @@ public class scr_Time : MonoBehaviour{
 				
 				// Offset by two widths because the yellow band starts at one third elapsed; at one
 				// third the yellow part is a full width.
-				float outOfUsePart = (_width * 2) - (_width * (_currentTime / _maxTime)) * 3f;
+				float remainingPart = (_width * 2) - (_width * (_currentTime / _maxTime)) * 3f;
 				float redPart = _width;
 				
 				
 				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,redPart,_hauteurTexture),tesClockRed);
-				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,outOfUsePart,_hauteurTexture),texClockYellow);
+				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,remainingPart,_hauteurTexture),texClockYellow);
 				
 			}else if(_timeRemaining > 0f){
 				
@@ -118,9 +118,9 @@ public class scr_Time : MonoBehaviour{
 					source.Play();
 				}
 				
-				float outOfUsePart = (_width * 3) - (_width * (_currentTime / _maxTime)) * 3f;
+				float remainingPart = (_width * 3) - (_width * (_currentTime / _maxTime)) * 3f;
 				
-				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,outOfUsePart,_hauteurTexture),tesClockRed);	
+				GUI.DrawTexture(new Rect(originXTimeBar,originYTimeBar-1,remainingPart,_hauteurTexture),tesClockRed);	
 			}
 		}
 	}
