@@ -22,8 +22,8 @@ public class scr_MailSender : MonoBehaviour {
 		SmtpServer.EnableSsl = true;
 		// This callback is process-wide, so it applies to every HTTPS request in the app. It only
 		// accepts certificates with no policy errors.
-		ServicePointManager.ServerCertificateValidationCallback = delegate(object s, X509Certificate certificat, X509Chain chain, SslPolicyErrors sslPolicyErros)
-		{ return sslPolicyErros == SslPolicyErrors.None; };
+		ServicePointManager.ServerCertificateValidationCallback = delegate(object s, X509Certificate certificat, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+		{ return sslPolicyErrors == SslPolicyErrors.None; };
 	}
 
 	/// <summary>
