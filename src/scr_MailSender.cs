@@ -18,7 +18,7 @@ public class scr_MailSender : MonoBehaviour {
 		SmtpServer = new SmtpClient("smtp.gmail.com");
 		// With EnableSsl on port 587, SmtpClient upgrades the connection through STARTTLS.
 		SmtpServer.Port = 587;
-		SmtpServer.Credentials = new NetworkCredential("sender@mail.example", "YOUR_PASSWORD") as ICredentialsByHost;
+		SmtpServer.Credentials = new NetworkCredential("sender@mail.example", "YOUR_PASSWORD");
 		SmtpServer.EnableSsl = true;
 		// This callback is process-wide, so it applies to every HTTPS request in the app. It only
 		// accepts certificates with no policy errors.
