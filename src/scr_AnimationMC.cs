@@ -206,11 +206,11 @@ public class scr_AnimationMC : MonoBehaviour{
 	
 	
 	
-	public void ChangeAnimationSprite(string amimationName){
+	public void ChangeAnimationSprite(string animationName){
 		
 		Vector4 valeurAnimationStartEnd = Vector4.one;
 		
-		switch(amimationName){
+		switch(animationName){
 			case "Iddle":
 				_typeAnimation = TYPE_ANIMATION.Iddle;
 				valeurAnimationStartEnd = startEndIddle;

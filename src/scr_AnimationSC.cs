@@ -169,10 +169,10 @@ public class scr_AnimationSC : MonoBehaviour {
 		_isPlaying = stat;
 	}
 	
-	public void ChangeAnimationSprite(string amimationName){
+	public void ChangeAnimationSprite(string animationName){
 		Vector4 tempStartEnd = Vector4.one;
 		// Any other name, such as "idle", selects Idle.
-		switch(amimationName){
+		switch(animationName){
 			case "CycleIdle" : _typeAnimation = scr_Enums.TYPE_ANIMATION_SC.CycleIdle ; tempStartEnd = startEndCycleIdle ; break ;
 			case "Happy" : _typeAnimation = scr_Enums.TYPE_ANIMATION_SC.Happy ; tempStartEnd = startEndHappy ; break ;
 			case "Sad" : _typeAnimation = scr_Enums.TYPE_ANIMATION_SC.Sad ; tempStartEnd = startEndSad ; break ;
