@@ -124,7 +124,7 @@ public class MasterConnectTests : EngineTest
 	}
 
 	[Fact]
-	public void J11_CablesDraggedIntoTheRightPortsOfBothBoards_ScoreOfBoth_ACableOutOfTheSequenceGoesBack()
+	public void CablesDraggedIntoTheRightPortsOfBothBoards_ScoreOfBoth_ACableOutOfTheSequenceGoesBack()
 	{
 		Build(40);
 		// Each board's win raises the win event and TimeIsUp once, even after a wrong check.

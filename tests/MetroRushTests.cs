@@ -144,7 +144,7 @@ public class MetroRushTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_TiltDodgesTheMetro_BothRoutersRepairedWin()
+	public void TiltDodgesTheMetro_BothRoutersRepairedWin()
 	{
 		Build(false, 60, 2, 100);
 		ToTheRightRouterAndCallTheMetro();
@@ -165,7 +165,7 @@ public class MetroRushTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_MetroHit_RatHit_TimeOut_ScoreZero()
+	public void MetroHit_RatHit_TimeOut_ScoreZero()
 	{
 		Build(false, 60, 2, 100);
 		ToTheRightRouterAndCallTheMetro();
@@ -187,7 +187,7 @@ public class MetroRushTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_MetroChangesTheRatSequence_RatAtTheSlotOfTheNewPair()
+	public void MetroChangesTheRatSequence_RatAtTheSlotOfTheNewPair()
 	{
 		Build(false, 60, 2, 100);
 		rat.TimingApparutionRat[2] = new Vector4(3f, 2f, 1, 4f); // second pair: left, slot 4
@@ -198,7 +198,7 @@ public class MetroRushTests : EngineTest
 	}
 
 	[Fact]
-	public void J12_Tutorial_PausesUntilAnArrow_ThenAClickLoadsTheGame()
+	public void Tutorial_PausesUntilAnArrow_ThenAClickLoadsTheGame()
 	{
 		Engine.LevelLoaded = name => { if (name == "scn_TutoMetroRush") Build(true, 60, 0, 100); };
 		Application.LoadLevel("scn_TutoMetroRush");

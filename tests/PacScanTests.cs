@@ -125,7 +125,7 @@ public class PacScanTests : EngineTest
 	}
 
 	[Fact]
-	public void J9_AllPointsScannedWinsWithTheTimeLeft_TimeOutScoresZero()
+	public void AllPointsScannedWinsWithTheTimeLeft_TimeOutScoresZero()
 	{
 		var win = Play(30, true);
 		Assert.Equal("scn_ScoreScreen", win.loaded);

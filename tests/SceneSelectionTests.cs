@@ -19,7 +19,7 @@ public class SceneSelectionTests : EngineTest
 	}
 
 	[Fact]
-	public void J7_EachButtonLoadsItsLevel()
+	public void EachButtonLoadsItsLevel()
 	{
 		Assert.Equal(1, ChooseLevel("MasterConnectRookie"));
 		Assert.Equal(3, ChooseLevel("MasterConnectCYVEFEN"));
@@ -36,7 +36,7 @@ public class SceneSelectionTests : EngineTest
 	}
 
 	[Fact]
-	public void J8_PicksAPuzzleOfTheScenesTier()
+	public void PicksAPuzzleOfTheScenesTier()
 	{
 		Assert.Matches("^scn_PuzzleCYVEFEN0[1-4]$", PickFrom("scn_SmartCellBW"));
 		Assert.Matches("^scn_PuzzleRookie0[1-4]$", PickFrom("scn_SmartCellRookie"));

@@ -61,7 +61,7 @@ public class ScoreTests : EngineTest
 	string Shown() { return score.labelScoreLoaded.text + "/" + score.labelScorePlayer.text; }
 
 	[Fact]
-	public void J5_PacScanRookie150IsSavedUnlocksNextAndShowsOnTheMenu()
+	public void PacScanRookie150IsSavedUnlocksNextAndShowsOnTheMenu()
 	{
 		Play(C.pacScanRookie, N.scn_StoryMasterConnectScreen, 150);
 		Engine.Step();

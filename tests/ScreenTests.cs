@@ -27,7 +27,7 @@ public class ScreenTests : EngineTest
 	static GameObject LoadingScreen() { return Engine.MakePrefab("LoadingScreen"); }
 
 	[Fact]
-	public void J2_MenuButtonsShowTheBestOfUnlockedLevelsAndLoadTheirLevel()
+	public void MenuButtonsShowTheBestOfUnlockedLevelsAndLoadTheirLevel()
 	{
 		scr_DataManager data = NewSave();
 		data.SaveScore(E.pacScanRookie, 150);
@@ -52,7 +52,7 @@ public class ScreenTests : EngineTest
 	}
 
 	[Fact]
-	public void J3_StoryPlayShowsTheLoadingScreenThenLoadsTheGame()
+	public void StoryPlayShowsTheLoadingScreenThenLoadsTheGame()
 	{
 		scr_MenuManager play = Button("ButtonPlay", L.scn_StoryPacScanScreen, L.scn_PacScanRookie);
 		play.loadingScreen = LoadingScreen();
@@ -80,7 +80,7 @@ public class ScreenTests : EngineTest
 	}
 
 	[Fact]
-	public void J3_SkipHidesOnTheFirstVisit_ShowsLater_AndAClickSkipsTheStory()
+	public void SkipHidesOnTheFirstVisit_ShowsLater_AndAClickSkipsTheStory()
 	{
 		NewSave();
 		scr_MenuManager skip = SkipButton();
@@ -112,7 +112,7 @@ public class ScreenTests : EngineTest
 	static UILabel Label(string name) { return new GameObject(name).AddComponent<UILabel>(); }
 
 	[Fact]
-	public void J4_AvatarMenuCyclesTiersShowsBestsAndLoadsOnlyUnlockedLevels()
+	public void AvatarMenuCyclesTiersShowsBestsAndLoadsOnlyUnlockedLevels()
 	{
 		scr_DataManager data = NewSave();
 		data.SaveScore(E.pacScanRookie, 150);
@@ -174,7 +174,7 @@ public class ScreenTests : EngineTest
 	}
 
 	[Fact]
-	public void J6_LevelUpBackButtonWaitsForASecondVisit_PlayStartsTheLevel()
+	public void LevelUpBackButtonWaitsForASecondVisit_PlayStartsTheLevel()
 	{
 		NewSave();
 		Assert.False(LevelUp(L.scn_LevelUpCYVEFEN).back.activeSelf);
@@ -193,7 +193,7 @@ public class ScreenTests : EngineTest
 	}
 
 	[Fact]
-	public void J6_ExitScreenNoGoesToTheMenu_YesQuits_CongratulationStartsNextLevel()
+	public void ExitScreenNoGoesToTheMenu_YesQuits_CongratulationStartsNextLevel()
 	{
 		scr_MenuManager no = Button("ButtonNo", L.scn_ExitGame, L.scn_MenuScreen);
 		scr_MenuManager yes = Button("ButtonYes", L.scn_ExitGame, L.scn_MenuScreen);

@@ -73,7 +73,7 @@ public class SharingTests : EngineTest
 	static bool Showing(string text) { return GUI.Shown.Any(s => s.text == text); }
 
 	[Fact]
-	public void J13_MenuAndScoreButtonsPostTheirStatus_GuiInterfaceLogsInPublishesInvitesLogsOut()
+	public void MenuAndScoreButtonsPostTheirStatus_GuiInterfaceLogsInPublishesInvitesLogsOut()
 	{
 		FB.PlayerName = "Ann";
 		GameObject facebook = OpenScreen(scr_Enums.LIST_LEVEL.scn_MenuScreen, "ButtonConnectFacebook", 1234);
@@ -146,7 +146,7 @@ public class SharingTests : EngineTest
 	}
 
 	[Fact]
-	public void J14_MenuScoreAndLevelUpTweetsReachTheAndroidBridge()
+	public void MenuScoreAndLevelUpTweetsReachTheAndroidBridge()
 	{
 		GameObject twitter = OpenScreen(scr_Enums.LIST_LEVEL.scn_MenuScreen, "ButtonConnectTwitter", 1234);
 		Click(twitter);
@@ -183,7 +183,7 @@ public class SharingTests : EngineTest
 	}
 
 	[Fact]
-	public void J15_PinLoginWelcomesTweetsAndLogsOut_AWrongPinStaysOnThePinStep()
+	public void PinLoginWelcomesTweetsAndLogsOut_AWrongPinStaysOnThePinStep()
 	{
 		TwitterApiServer server = new TwitterApiServer("ck", "cs", "TelveFan");
 		server.Start();
@@ -226,7 +226,7 @@ public class SharingTests : EngineTest
 	}
 
 	[Fact]
-	public void J16_SendMailOpensTheMailtoAndChangesTheState_MailSenderDelivers()
+	public void SendMailOpensTheMailtoAndChangesTheState_MailSenderDelivers()
 	{
 		GameObject go = Make("Mail", typeof(scr_MainMenu));
 		scr_MainMenu menu = go.GetComponent<scr_MainMenu>();

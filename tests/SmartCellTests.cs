@@ -15,7 +15,7 @@ public class SmartCellTests : EngineTest
 	static scr_EndGame Panel { get { return (scr_EndGame)Object.FindObjectOfType(typeof(scr_EndGame)); } }
 
 	[Fact]
-	public void J10_CellsConnectingEveryNpc_ShowTheEndPanelThenTheScore()
+	public void CellsConnectingEveryNpc_ShowTheEndPanelThenTheScore()
 	{
 		BuildScene(true, 60f, false, (-2, 0, Geek, 1), (2, 0, Geek, 1), (-2, 3, Boss, 1));
 		ClickPopup(scr_Enums.TAGS_UI.SC_UIFirstPlay);

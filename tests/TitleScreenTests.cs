@@ -20,7 +20,7 @@ public class TitleScreenTests : EngineTest
 	}
 
 	[Fact]
-	public void J1_FirstRunBuildsTheSaveAndOpensTheStory_ThenTheMenu()
+	public void FirstRunBuildsTheSaveAndOpensTheStory_ThenTheMenu()
 	{
 		Assert.Equal("scn_StoryPacScanScreen", PlayTitleScreen());
 		Assert.Equal("scn_MenuScreen", PlayTitleScreen());
